@@ -1,0 +1,7 @@
+#region Using Directives
+
+#endregion
+
+namespace Com.Talletor.Idlemayor.Game.Models.VO
+{
+}

@@ -1,0 +1,45 @@
+using Ralviria.Unity.Logging;
+using Com.Talletor.Idlemayor.Game.Models.Impl;
+using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
+using Com.Talletor.Idlemayor.Game.Signals.GameControllerSignals.Request;
+using Com.Talletor.Idlemayor.Main.VM.Constants;
+using Com.Talletor.Idlemayor.Main.VM.Data;
+using Com.Talletor.Idlemayor.Main.VM.Utilities;
+using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
+using Com.Talletor.Idlemayor.Tutorial.VM.Data;
+using Com.Talletor.Idlemayor.Tutorial.VM.Signals;
+using Com.Talletor.Idlemayor.UI.Building.Mediators;
+using Com.Talletor.Idlemayor.UI.Building.Views;
+using Com.Talletor.Idlemayor.UI.Target;
+using UnityEngine;
+
+namespace Com.Talletor.Idlemayor.Tutorial.VM.Utilities
+{
+    public class TutorialVMOpcodeHandler
+    {
+        #region Injects
+        [Inject]
+        private TutorialVMSignals.TutorialOpcode _TutorialOpcodeSignal;
+        #endregion
+
+        #region Public
+        /// <summary>
+        /// Every opcode is broadcast first so views can react. The return value tells the executer
+        /// whether to wait: ReplaceImage returns false, all others true.
+        /// </summary>
+        public bool HandleVMOpcode(VMOpcodeData opcode)
+        {
+            // Direct cast, so an opcode from another category throws InvalidCastException here.
+            TutorialVMOpcodeData tutorialVMOpcodeData = (TutorialVMOpcodeData)opcode;
+            _TutorialOpcodeSignal.Dispatch(tutorialVMOpcodeData);
+
+            switch (tutorialVMOpcodeData.Opcode)
+            {
+                case Constants.TutorialVMOpcodeTypes.ReplaceImage:
+                    return false;
+            }
+            return true;
+        }
+        #endregion
+    }
+}

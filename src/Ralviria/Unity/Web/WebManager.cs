@@ -160,6 +160,8 @@ namespace Ralviria.Unity.Web
                 
                 if (requestItem.Request.isDone)
                 {
+                    RemoveItemByRequester(requestItem);
+
                     if (requestItem.Request.isHttpError || requestItem.Request.isNetworkError)
                     {
                         if (requestItem.ErrorHandler != null)

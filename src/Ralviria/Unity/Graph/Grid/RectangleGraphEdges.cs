@@ -1,5 +1,3 @@
-using Ralviria.Unity.Core;
-
 namespace Ralviria.Unity.Graph.Grid
 {
 	/// <summary>

@@ -1,6 +1,6 @@
 using Ralviria.Unity.UI.Constants;
 using Ralviria.Unity.UI.Models.Api;
-using Ralviria.Unity.UI.Signals.UISystemSignals;
+using static Ralviria.Unity.UI.Signals.UISystemSignals;
 using Ralviria.Unity.UI.Utilities;
 
 namespace Ralviria.Unity.UI.Commands

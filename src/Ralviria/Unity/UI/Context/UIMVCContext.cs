@@ -5,7 +5,7 @@ using Ralviria.Unity.UI.Constants;
 using Ralviria.Unity.UI.Models.Api;
 using Ralviria.Unity.UI.Models.Impl;
 using Ralviria.Unity.UI.Services.Api;
-using Ralviria.Unity.UI.Signals.UISystemSignals;
+using static Ralviria.Unity.UI.Signals.UISystemSignals;
 using Ralviria.Unity.UI.Utilities;
 
 namespace Ralviria.Unity.UI.Context

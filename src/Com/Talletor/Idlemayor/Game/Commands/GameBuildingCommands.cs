@@ -91,9 +91,9 @@ namespace Com.Talletor.Idlemayor.Game.Commands
                 this._BuildingModel.UpgradeBuilding(column, row);
 
                 Com.Talletor.Idlemayor.Game.Grid.GameNode node = this._WorldModel.GetNode(column, row);
-                // Charges the level the building had before this upgrade. For example, going from
-                // 3 to 4 reads 4 and prices level 3.
-                Com.Talletor.Idlemayor.Game.Models.VO.Price price = this._BuildingUtils.CalculateBuildingPrice(node.Data.Building, node.Data.BuildingLevel - 1);
+                // Charges the level just reached, as the popup shows. For example, going from 3 to
+                // 4 reads 4 and prices level 4.
+                Com.Talletor.Idlemayor.Game.Models.VO.Price price = this._BuildingUtils.CalculateBuildingPrice(node.Data.Building, node.Data.BuildingLevel);
                 this._SimulationModel.Spend(price);
 
                 this._SimulationUtils.UpdateStats();

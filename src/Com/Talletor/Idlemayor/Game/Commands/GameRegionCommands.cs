@@ -1,7 +1,7 @@
 using Com.Talletor.Idlemayor.Game.Grid;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
 using Com.Talletor.Idlemayor.Game.Utilities;
 
 namespace Com.Talletor.Idlemayor.Game.Commands

@@ -1,8 +1,8 @@
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
 using Com.Talletor.Idlemayor.Game.Utilities;
 
 namespace Com.Talletor.Idlemayor.Game.Commands
@@ -59,7 +59,7 @@ namespace Com.Talletor.Idlemayor.Game.Commands
                 
                 // Only income multiplier research changes per-cycle earnings, so only that kind
                 // recalculates them.
-                if (researchData.Effect == GameResearchEffectTypes.IncomePerSecondMultiplier)
+                if (researchData.Effect == ResearchEffects.TotalTaxAddMultiplier)
                 {
                     _SimulationModel.UpdateIncomePerStep(_SimulationUtils.CalculateEarningPerCycle());
                 }

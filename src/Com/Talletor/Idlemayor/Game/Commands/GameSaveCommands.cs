@@ -7,7 +7,7 @@ using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Query.Constants;
 using Com.Talletor.Idlemayor.Game.Query.Data;
 using Com.Talletor.Idlemayor.Game.Query.Utilities;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;

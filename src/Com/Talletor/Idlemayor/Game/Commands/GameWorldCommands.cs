@@ -1,6 +1,6 @@
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Response;
 
 namespace Com.Talletor.Idlemayor.Game.Commands
 {

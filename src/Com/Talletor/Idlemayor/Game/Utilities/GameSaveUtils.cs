@@ -6,7 +6,6 @@ using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Grid;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
-using Com.Talletor.Idlemayor.Game.Controllers;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 
 namespace Com.Talletor.Idlemayor.Game.Utilities

@@ -139,7 +139,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                 if( level > 0 )
                 {
                     ResearchDataVO researchData = _DataModel.GetResearch( gameResearchType );
-                    if( researchData.Effect == ResearchEffects.Tax )
+                    if( researchData.Effect == ResearchEffects.TotalTaxAddMultiplier )
                     {
                         multiplier += researchData.EffectPerStep * level;
                     }

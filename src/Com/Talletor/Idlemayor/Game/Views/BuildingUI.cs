@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Talletor.Idlemayor.Game.Controllers;
 
 namespace Com.Talletor.Idlemayor.Game.Views
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Com.Talletor.Idlemayor.Game.Models.VO;
-using Com.Talletor.Idlemayor.Game.Controllers;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Grid;
 using Com.Talletor.Idlemayor.Tutorial.Constants;

@@ -5,30 +5,29 @@ using Com.Talletor.Idlemayor.Game.Grid;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameResidencySignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameViewSignals;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.VM;
+using static Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResidencySignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameViewSignals;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.VM;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.Game.VM.Constants;
 using Com.Talletor.Idlemayor.Game.VM.Data;
 using Com.Talletor.Idlemayor.UI.Tutorial.Utilities;
 using Com.Talletor.Idlemayor.UI.VM.Constants;
 using Com.Talletor.Idlemayor.UI.VM.Data;
-using Com.Talletor.Idlemayor.UI.VM.Signals.FocusVMSignals;
-using Ralviria.Unity.Services.Api;
+using static Com.Talletor.Idlemayor.UI.VM.Signals.FocusVMSignals;
 using Ralviria.Unity.UI.Services.Api;
-using Ralviria.Unity.UI.Signals.UISystemSignals;
+using static Ralviria.Unity.UI.Signals.UISystemSignals;
 using Ralviria.Unity.Update;
 using UnityEngine;
 
@@ -348,13 +347,13 @@ namespace Com.Talletor.Idlemayor.Game.Views {
                     NodeTypes nodeType = node.Data.NodeType;
 
                     // Building Node
-                    if (nodeType == NodeTypes.BuildingNode) {
+                    if (nodeType == NodeTypes.Building) {
                         if (node.Data.Building == BuildingTypes.None) {
                             _View.AddEmptyBuildingNode(column, row, node.Data.IsUnlocked);
                         } else {
                             // Buildings restored from a save appear without the build animation.
                             // Only OnBuildingBuilt animates.
-                            _View.AddBuilding(column, row, _GameResourceModel.GetBuildingPrefab(node.Data.Building), node.Data.BuildingLevel, isAnimated:false);
+                            _View.AddBuilding(column, row, _GameResourceModel.GetBuildingPrefab(node.Data.Building), node.Data.BuildingLevel, animate:false);
                         }
 
                         // Residential Block Node
@@ -435,7 +434,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
 
         private void OnBuildingBuilt(int column, int row) {
             GameNode node = _WorldModel.GetNode(column, row);
-            _View.AddBuilding(column, row, _GameResourceModel.GetBuildingPrefab(node.Data.Building), node.Data.BuildingLevel, isAnimated:true);
+            _View.AddBuilding(column, row, _GameResourceModel.GetBuildingPrefab(node.Data.Building), node.Data.BuildingLevel, animate:true);
 
             // Recording the source lets AddNewHouses, which runs later when all popups close, know
             // where the new houses should fly from. A later build, upgrade or tier purchase
@@ -493,7 +492,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
                     NodeTypes nodeType = node.Data.NodeType;
 
                     if (node.Data.Tier == tier) {
-                        if (nodeType == NodeTypes.BuildingNode) {
+                        if (nodeType == NodeTypes.Building) {
                             _View.UnlockEmptyBuildingNode(column, row);
 
                         // Residential Block Node

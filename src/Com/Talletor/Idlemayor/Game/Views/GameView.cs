@@ -1,17 +1,8 @@
-using Ralviria.Unity.Assets.Loader;
 using Ralviria.Unity.MVC.Mediation;
-using Ralviria.Unity.Tasks;
-using Ralviria.Unity.Tasks.Progress;
 using DG.Tweening;
-using Com.Talletor.Idlemayor.Data;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.Strings;
-using Com.Talletor.Idlemayor.UI.Common.Utilities.Alert;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
-using Com.Talletor.Idlemayor.UI.Game.Popups;
-using Com.Talletor.Idlemayor.UI.Game.Popups.Building;
-using Com.Talletor.Idlemayor.UI.Game.Popups.Purchase;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -159,6 +150,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
         public void Unload()
         {
             DOTween.Kill(TWEEN_ID);
+            _CarController.RemoveCars();
             ClearGrid();
         }
 
@@ -809,7 +801,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
                     {
                         _SelectedObject = go;
 
-                        if(script.ElementType == GameElements.Node)
+                        if(script.ElementType == GameElements.BuildingNode)
                         {
                             var worldNode = _SelectedObject.GetComponent<NodeViewScript>();
                             _OnNodeSelected(worldNode.Column, worldNode.Row);

@@ -58,7 +58,7 @@ namespace Com.Talletor.Idlemayor.Tutorial.Signals
 					{
 						// Resumes when the construction popup starts hiding, not after it has
 						// fully hidden; the popup name is still the active one at this point.
-						if (opcodeData.Target == TutorialUITargets.ConstructionButton &&
+						if (opcodeData.Target == TutorialUITargets.ConstructionListItem &&
 						    _UISystemModel.ActivePopupName == "Construction_PopupView" &&
 						    newState == PopupStates.Hiding)
 						{
@@ -93,7 +93,7 @@ namespace Com.Talletor.Idlemayor.Tutorial.Signals
 				if (newState == PopupStates.Shown)
 				{
 					var opcodeData = _VMStateData.GetOpcodeAs<UIVMOpcodeDataWithName>();
-					if (opcodeData != null && opcodeData.Opcode == UIVMOpcodeTypes.WaitForUIInteraction && opcodeData.Name == _UISystemModel.ActivePopupName)
+					if (opcodeData != null && opcodeData.Opcode == UIVMOpcodeTypes.WaitForPopupToOpen && opcodeData.Name == _UISystemModel.ActivePopupName)
 					{
 						_TutorialUtils.ResumeTutorial();
 					}
@@ -139,11 +139,12 @@ namespace Com.Talletor.Idlemayor.Tutorial.Signals
 				var opcodeData = _VMStateData.GetOpcodeAs<WorldVMOpcodeDataWithWorldTarget>();
 				
 				// SelectedNode is read without a null check, so this relies on the selection being
-				// set before the signal fires; only land nodes count.
+				// set before the signal fires; only empty building slots count.
 				if (opcodeData != null
 				    && opcodeData.Opcode == VMOpcodeWorldTypes.WaitForWorldInteraction
-				    && opcodeData.Target == VMOpcodeWorldTargetTypes.MainWorldObject
-				    && _WorldModel.SelectedNode.Data.NodeType == WorldNodeTypes.Land)
+				    && opcodeData.Target == TutorialWorldTargets.BuildingNode
+				    && _WorldModel.SelectedNode.Data.NodeType == NodeTypes.Building
+				    && _WorldModel.SelectedNode.Data.Building == BuildingTypes.None)
 				{
 					_TutorialUtils.ResumeTutorial();
 				}

@@ -13,7 +13,7 @@ namespace Ralviria.Unity.UI.Models.VO
         public readonly GameObject Prefab;
         public System.Action PreShow { get; private set; }
 
-        public ScreenResourceVO(string name, string navigationName, GameObject prefab, System.Action preShow)
+        public ScreenResourceVO(string name, string navigationName, GameObject prefab, System.Action preShow = null)
         {
             Name = name;
             NavigationName = navigationName;

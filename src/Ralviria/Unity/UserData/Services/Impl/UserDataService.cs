@@ -28,7 +28,7 @@ namespace Ralviria.Unity.UserData.Services.Impl
             {
                 try
                 {
-                    FileStream file = File.Open(path, FileMode.Open);
+                    using FileStream file = File.Open(path, FileMode.Open);
                     BinaryFormatter formatter = new BinaryFormatter();
                     UserDataVO data = (UserDataVO)formatter.Deserialize(file);
                     file.Close();

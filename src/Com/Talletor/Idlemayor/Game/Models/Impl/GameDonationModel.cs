@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using SignalsFramework.Assets.Core.DI.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
-using Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameDonationSignals.Response;
 using UnityEngine;
 
 namespace Com.Talletor.Idlemayor.Game.Models.Impl

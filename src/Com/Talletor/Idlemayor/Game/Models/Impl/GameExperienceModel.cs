@@ -1,5 +1,4 @@
-using SignalsFramework.Assets.Core.DI.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameExperienceSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameExperienceSignals.Response;
 
 namespace Com.Talletor.Idlemayor.Game.Models.Impl
 {

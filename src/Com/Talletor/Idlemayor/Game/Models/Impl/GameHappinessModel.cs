@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using SignalsFramework.Assets.Core.DI.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
-using Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Response;
 using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Game.VM.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Constants;

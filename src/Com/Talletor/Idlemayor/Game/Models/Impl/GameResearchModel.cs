@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using SignalsFramework.Assets.Core.DI.Impl;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
 
 namespace Com.Talletor.Idlemayor.Game.Models.Impl
 {

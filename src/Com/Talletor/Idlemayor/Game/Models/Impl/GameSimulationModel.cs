@@ -1,8 +1,7 @@
 using System;
-using SignalsFramework.Assets.Core.DI.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
 
 namespace Com.Talletor.Idlemayor.Game.Models.Impl
 {

@@ -42,7 +42,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.VO
             double populationAddIncrement,
             double taxAdd,
             int unlockLevel,
-            BuildingTypes[] prerequests)
+            params BuildingTypes[] prerequests)
         {
             this.BuildingType = buildingType;
             this.PriceBase = priceBase;

@@ -1,12 +1,11 @@
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.VM;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.VM;
 using Com.Talletor.Idlemayor.Game.VM.Constants;
 using Com.Talletor.Idlemayor.Game.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Constants;
 using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Interfaces;
 using Com.Talletor.Idlemayor.Main.VM.Utilities;
-using strange.extensions.injector.api;
 
 namespace Com.Talletor.Idlemayor.Game.VM.Utilities
 {

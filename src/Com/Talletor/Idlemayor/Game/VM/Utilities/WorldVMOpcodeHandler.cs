@@ -1,5 +1,5 @@
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.VM;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.VM;
 using Com.Talletor.Idlemayor.Game.VM.Constants;
 using Com.Talletor.Idlemayor.Game.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Constants;
@@ -7,7 +7,6 @@ using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Interfaces;
 using Com.Talletor.Idlemayor.Main.VM.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
-using strange.extensions.injector.api;
 
 namespace Com.Talletor.Idlemayor.Game.VM.Utilities
 {

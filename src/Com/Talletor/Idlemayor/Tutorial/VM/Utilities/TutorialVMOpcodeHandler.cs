@@ -1,16 +1,13 @@
 using Ralviria.Unity.Logging;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameControllerSignals.Request;
 using Com.Talletor.Idlemayor.Main.VM.Constants;
 using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using Com.Talletor.Idlemayor.Tutorial.VM.Data;
 using Com.Talletor.Idlemayor.Tutorial.VM.Signals;
-using Com.Talletor.Idlemayor.UI.Building.Mediators;
 using Com.Talletor.Idlemayor.UI.Building.Views;
-using Com.Talletor.Idlemayor.UI.Target;
 using UnityEngine;
 
 namespace Com.Talletor.Idlemayor.Tutorial.VM.Utilities
@@ -25,7 +22,7 @@ namespace Com.Talletor.Idlemayor.Tutorial.VM.Utilities
         #region Public
         /// <summary>
         /// Every opcode is broadcast first so views can react. The return value tells the executer
-        /// whether to wait: ReplaceImage returns false, all others true.
+        /// whether to wait: WaitForContinueButton returns false, all others true.
         /// </summary>
         public bool HandleVMOpcode(VMOpcodeData opcode)
         {
@@ -35,7 +32,7 @@ namespace Com.Talletor.Idlemayor.Tutorial.VM.Utilities
 
             switch (tutorialVMOpcodeData.Opcode)
             {
-                case Constants.TutorialVMOpcodeTypes.ReplaceImage:
+                case Constants.TutorialVMOpcodeTypes.WaitForContinueButton:
                     return false;
             }
             return true;

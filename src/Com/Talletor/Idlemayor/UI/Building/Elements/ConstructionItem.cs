@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Com.Talletor.Idlemayor.UI.Common.Elements;
-using Com.Talletor.Idlemayor.UI.Common.Animations;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
 using DG.Tweening;
 

@@ -6,12 +6,9 @@ using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.UI.Building.Views;
 using UnityEngine;
 using Ralviria.Unity.UI.Services.Api;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameControllerSignals.Request;
 using System;
-using Com.Talletor.Idlemayor.UI.Game.Mediators;
-using Com.Talletor.Idlemayor.Tutorial.Signals.TutorialSignals.Request;
 using Com.Talletor.Idlemayor.UI.Common.Models.Impl;
 
 namespace Com.Talletor.Idlemayor.UI.Building.Views

@@ -8,12 +8,12 @@ using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Query.Constants;
 using Com.Talletor.Idlemayor.Game.Query.Data;
 using Com.Talletor.Idlemayor.Game.Query.Utilities;
-using Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameBuildingSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.UI.Effects.Signals.UIEffectSignals.Request;
+using static Com.Talletor.Idlemayor.UI.Effects.Signals.UIEffectSignals.Request;
 using UnityEngine;
 
 namespace Com.Talletor.Idlemayor.UI.Building.Views

@@ -1,5 +1,4 @@
 using Ralviria.Unity.UI.Models.Api;
-using Com.Talletor.Idlemayor.Game.Views.PrefabBehaviours;
 using Com.Talletor.Idlemayor.UI.Common.Constants;
 using Com.Talletor.Idlemayor.UI.Donation.Views;
 using Com.Talletor.Idlemayor.UI.Game.Views;
@@ -21,15 +20,13 @@ namespace Com.Talletor.Idlemayor.UI.Common.Utilities
         {
             switch (target)
             {
-                // MoneyBar returns the gold bar position and GoldBar returns the money bar
-                // position.
                 case UITargets.MoneyBar:
                 {
-                    return _UISystemModel.TopScreenInstance.GetComponent<GameScreenView>().GetGoldBarWorldPosition();
+                    return _UISystemModel.TopScreenInstance.GetComponent<GameScreenView>().GetMoneyBarWorldPosition();
                 }
                 case UITargets.GoldBar:
                 {
-                    return _UISystemModel.TopScreenInstance.GetComponent<GameScreenView>().GetMoneyBarWorldPosition();
+                    return _UISystemModel.TopScreenInstance.GetComponent<GameScreenView>().GetGoldBarWorldPosition();
                 }
                 case UITargets.RedeemofflineEarningButton:
                 {

@@ -71,8 +71,7 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
 
         private void OnFlyGold(Vector3 worldPosition, Action onComplete)
         {
-            // Gold also flies towards the MoneyBar anchor.
-            _View.FlyGold(worldPosition, _UITargetUtils.GetUITargetPosition(UITargets.MoneyBar), onComplete);
+            _View.FlyGold(worldPosition, _UITargetUtils.GetUITargetPosition(UITargets.GoldBar), onComplete);
         }
 
     }

@@ -277,8 +277,8 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
         private void OnNodeSelected()
         {
             // An empty node opens construction, any built node opens the upgrade popup.
-            GameDataModel.BuildingType building = _WorldModel.SelectedNode.Data.Building;
-            if(building == GameDataModel.BuildingType.None)
+            BuildingTypes building = _WorldModel.SelectedNode.Data.Building;
+            if(building == BuildingTypes.None)
             {
                 _ShowPopupSignal.Dispatch("Construction_PopupView", null);
             }
@@ -383,8 +383,8 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
         private void OnResearchPerformed(GameResearchTypes research)
         {
             ResearchDataVO data = _GameDataModel.GetResearch(research);
-            // Only researches whose effect is a modifier change the displayed income rate.
-            if (data.Effect == GameSimulationModel.IncomeSourceType.Modifier)
+            // Only researches whose effect multiplies the total tax change the displayed income rate.
+            if (data.Effect == ResearchEffects.TotalTaxAddMultiplier)
             {
                 _View.SetIncomeRate(_StringUtils.GetIncomeRateString(_SimulationModel.SimulationLastUpdateIncome / _SimulationModel.Step.TotalSeconds));
             }

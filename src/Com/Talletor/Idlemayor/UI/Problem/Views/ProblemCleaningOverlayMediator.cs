@@ -44,7 +44,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
         /// </summary>
         public override void OnRegister()
         {
-            PreViewInitialize(_View, clearContentList: true);
+            PreViewInitialize(_View, true);
 
             _View.Initialize(OnClearButton);
 

@@ -3,12 +3,10 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UI.Views;
-using Ralviria.Unity.MVC.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Requests;
+using static Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Requests;
 using Com.Talletor.Idlemayor.Game.Utilities;
 
 namespace Com.Talletor.Idlemayor.UI.Problem.Views 

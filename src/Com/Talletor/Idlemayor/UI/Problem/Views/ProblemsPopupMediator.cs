@@ -2,7 +2,7 @@ using UnityEngine;
 using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UI.Views;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Requests;
+using static Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Requests;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using UnityEngine.Events;
 

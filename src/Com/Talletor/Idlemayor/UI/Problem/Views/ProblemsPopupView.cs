@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Ralviria.Unity.UI.Views;
-using Ralviria.Unity.MVC.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 
 namespace Com.Talletor.Idlemayor.UI.Problem.Views 
 {

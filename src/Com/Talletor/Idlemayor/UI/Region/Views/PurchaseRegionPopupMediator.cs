@@ -2,10 +2,9 @@ using UnityEngine;
 using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UI.Views;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameRegionSignals.Request;
 
 namespace Com.Talletor.Idlemayor.UI.Region.Views 
 {

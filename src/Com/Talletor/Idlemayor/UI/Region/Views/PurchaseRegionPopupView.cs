@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Ralviria.Unity.UI.Views;
-using Ralviria.Unity.MVC.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 
 namespace Com.Talletor.Idlemayor.UI.Region.Views 
 {

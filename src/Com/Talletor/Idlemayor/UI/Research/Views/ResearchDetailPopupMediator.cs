@@ -3,11 +3,10 @@ using Ralviria.Unity.UI.Views;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameResearchSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Response;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.UI.Common.Models.Impl;
 
 namespace Com.Talletor.Idlemayor.UI.Research.Views 

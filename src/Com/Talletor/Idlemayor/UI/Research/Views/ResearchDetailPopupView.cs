@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Ralviria.Unity.UI.Views;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
 
 namespace Com.Talletor.Idlemayor.UI.Research.Views 

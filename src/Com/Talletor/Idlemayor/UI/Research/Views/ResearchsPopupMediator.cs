@@ -1,10 +1,9 @@
 using Ralviria.Unity.UI.Services.Api;
-using Ralviria.Unity.UI.Signals.UISystemSignals;
+using static Ralviria.Unity.UI.Signals.UISystemSignals;
 using Ralviria.Unity.UI.Views;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.UI.Common.Models.Impl;
 
 namespace Com.Talletor.Idlemayor.UI.Research.Views 
@@ -52,8 +51,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			_View.Initialize(OnCloseButtonClick, OnItemSelected);
             PostViewInitalize();
 
-            // One row per research in game data, in the enumerator's order; the view reuses a row
-            // if one with the same id already exists.
+            // One row per research in game data, in the enumerator's order.
             var enumerator = _GameDataModel.GetResearchEnumerator();
 			while(enumerator.MoveNext())
 			{

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Ralviria.Unity.UI.Views;
-using Ralviria.Unity.MVC.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Constants;
-using Com.Talletor.Idlemayor.UI.Common.Mediators;
 using Com.Talletor.Idlemayor.UI.Common.Elements;
 using Com.Talletor.Idlemayor.UI.Research.Elements;
 
@@ -15,64 +13,65 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 	/// <summary>
 	/// List view of researches; the item ids are the numeric values of GameResearchTypes.
 	/// </summary>
-	public class ResearchsPopupView : UIPopupViewBase 
+	public partial class ResearchsPopupView : UIPopupViewBase 
 	{
-		#region Variables
-
-        #endregion
-
-        #region Inspector Variables
-
-        [SerializeField]
-		private Button _CloseButton;
-        
-        [SerializeField]
-        private UIList _ResearchItemList;
-        
-		#endregion
+		[SerializeField] private Text _Title;
+		[SerializeField] private Button _CloseButton;
+		[SerializeField] private RectTransform _ListPlaceholder;
+		[SerializeField] private GameObject _ListPrefab;
+		[SerializeField] private GameObject _ListItemPrefab;
+		[SerializeField] private float _ListTopSpacing;
+		[SerializeField] private float _ListItemPadding;
 		
-		#region Methods
+		private UIBasicList _List;
 		
-		public void Initialize(UnityAction onCloseButtonClick, UnityAction<GameResearchTypes> onItemSelected)
-		{	
-			// Close Button
-			_CloseButton.onClick.AddListener(onCloseButtonClick);
-			
-			// List
-			_ResearchItemList.Initialize();
-			// The list reports a long id, cast back to the enum, so ids must come from the enum
-			// cast in AddResearchItem.
-			_ResearchItemList.OnItemSelected += (targetId)=>
-				{
-					onItemSelected((GameResearchTypes)targetId);
-				};
+		public void Initialize(UnityEngine.Events.UnityAction onCloseButtonClickListener, UnityEngine.Events.UnityAction<GameResearchTypes> onItemSelectedListener)
+		{
+			_ViewLocalizedItem.AddStaticLabel(_Title, "researchspopup_title");
+
+			_CloseButton.onClick.AddListener(onCloseButtonClickListener);
+
+			// The list is built from a prefab inside the placeholder; every other method here
+			// assumes Initialize ran first.
+			_List = CreateElementWithPlaceholder<UIBasicList>(_ListPrefab, _ListPlaceholder);
+			// The list reports selections as ints, so they are cast back to the research enum
+			// here.
+			_List.SetupAsVertical(v => onItemSelectedListener((GameResearchTypes)v));
 		}
-		
+
 		public void Uninitialize()
 		{
 			
 		}
-		
-		public void AddResearchItem(GameResearchTypes research, string name, string effectDetail, string effectValue, 
-            float progress, string totalEffect, GameObject iconPrefab)
-		{
-            var id = (long)research;
 
-		    // Looking up an existing row by id makes adding the same research twice update that
-		    // row instead of creating a duplicate.
-		    var query = _ResearchItemList.Items.Find(o => ((ResearchItem)o).ItemId == id);
-		    if(query == null)
-		    {
-		        var item = _ResearchItemList.CreatePrefabItem<ResearchItem>();
-                item.Setup(id, name, effectDetail, effectValue, progress, totalEffect, iconPrefab);
-            }
-		    else
-		    {
-		        ((ResearchItem)query).Setup(id, name, effectDetail, effectValue, progress, totalEffect, iconPrefab);
-		    }
+		public void ClearConstructionList()
+		{
+			_List.ClearItems();
+		}
+
+		public void AddResearchItem(GameResearchTypes research, string name, string effectDetail, string effectValue, float progress, string totalEffect, GameObject iconPrefab)
+		{
+			// Top spacing is added only before the first item, so a cleared list gets it again on
+			// refill.
+			if (_List.ItemCount == 0)
+			{
+				_List.AddSpaceToTop(_ListTopSpacing);
+			}
+			
+			var researchItem = CreateElement<ResearchItem>(_ListItemPrefab, _List.Content.transform);
+			researchItem.Setup((int)research, name, effectDetail, effectValue, progress, totalEffect, iconPrefab);
+			_List.AddItem(researchItem);
+			// Padding follows every item, including the last one.
+			_List.AddSpaceToBottom(_ListItemPadding);
 		}
 		
-		#endregion
+		public Vector3 GetListWorldPosition()
+		{
+			// Requires at least one item; on an empty list there is no item 0 to read.
+			var item = (RectTransform)_List.GetItem(0).transform;
+			// Converts the item's local rect center to world space, not its pivot.
+			return item.TransformPoint(item.rect.center);
+		}
 	}
 	
 	#endregion

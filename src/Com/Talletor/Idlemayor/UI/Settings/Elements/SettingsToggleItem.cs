@@ -1,6 +1,5 @@
 using System;
 using Ralviria.Unity.UI.Elements;
-using Ralviria.Unity.UI.Elements.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

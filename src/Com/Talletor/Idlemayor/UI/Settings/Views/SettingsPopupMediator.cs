@@ -1,8 +1,7 @@
 using Ralviria.Unity.UI.Models.Api;
 using Ralviria.Unity.UI.Views;
-using Com.Talletor.Idlemayor.Game.Models.Api;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
 using Ralviria.Unity.UserData.Services.Api;
 using UnityEngine.Events;
 

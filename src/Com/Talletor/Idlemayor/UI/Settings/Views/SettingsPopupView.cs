@@ -2,7 +2,6 @@ using Ralviria.Unity.UI.Views;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Ralviria.Unity.UI.Elements.Extensions;
 
 namespace Com.Talletor.Idlemayor.UI.Settings.Views
 {

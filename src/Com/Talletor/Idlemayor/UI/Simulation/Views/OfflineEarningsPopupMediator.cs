@@ -1,8 +1,7 @@
 using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UI.Views;
-using Com.Talletor.Idlemayor.Game.Models.Api;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSimulationSignals.Request;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.UI.Effects.Signals;
 

@@ -4,10 +4,9 @@ using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Query.Utilities;
-using Com.Talletor.Idlemayor.Game.Resource.Constants;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
-using Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Request;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameWorldSignals.Request;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.Game.Views;
 using Com.Talletor.Idlemayor.Main;
@@ -173,7 +172,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                     {
                         for (int nodeColumn = 0; nodeColumn < 3; nodeColumn++)
                         {
-                            if (_WorldModel.GetNode(nodeRow, nodeColumn).Data.NodeType == NodeTypes.Empty)
+                            if (_WorldModel.GetNode(nodeRow, nodeColumn).Data.NodeType == NodeTypes.Building && _WorldModel.GetNode(nodeRow, nodeColumn).Data.Building == BuildingTypes.None)
                             {
                                 // The 0.8075 vertical offset raises the point above the node's
                                 // base position.
@@ -187,7 +186,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                     {
                         for (int nodeColumn = 0; nodeColumn < 3; nodeColumn++)
                         {
-                            if (_WorldModel.GetNode(nodeRow + 3, nodeColumn).Data.NodeType == NodeTypes.Empty)
+                            if (_WorldModel.GetNode(nodeRow + 3, nodeColumn).Data.NodeType == NodeTypes.Building && _WorldModel.GetNode(nodeRow + 3, nodeColumn).Data.Building == BuildingTypes.None)
                             {
                                 return GameWorldUtils.GetNodePosition(nodeRow + 3, nodeColumn) + new Vector3(0, 0.8075f, 0);
                             }

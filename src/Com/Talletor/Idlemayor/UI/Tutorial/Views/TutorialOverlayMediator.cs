@@ -1,5 +1,5 @@
 using Ralviria.Unity.UI.Views;
-using Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
+using static Com.Talletor.Idlemayor.Game.Signals.GameSaveSignals.Response;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using Com.Talletor.Idlemayor.Tutorial.Signals;
 using Com.Talletor.Idlemayor.Tutorial.VM.Data;

@@ -1,11 +1,7 @@
-using Ralviria.Unity.MVC.ContextManaging;
 using Ralviria.Unity.MVC.Signaling;
 using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Utilities;
-using Com.Talletor.Idlemayor.Modules.Popup.Signals;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
-using Com.Talletor.Idlemayor.UI.Tutorial.Mediators;
-using Com.Talletor.Idlemayor.UI.Tutorial.Signals;
 using Com.Talletor.Idlemayor.UI.VM.Constants;
 using Com.Talletor.Idlemayor.UI.VM.Data;
 using Com.Talletor.Idlemayor.UI.VM.Signals;

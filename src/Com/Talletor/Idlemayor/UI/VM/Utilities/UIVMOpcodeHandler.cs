@@ -1,14 +1,9 @@
-using Ralviria.Unity.MVC.ContextManaging;
 using Ralviria.Unity.MVC.Signaling;
 using Com.Talletor.Idlemayor.Main.VM.Data;
 using Com.Talletor.Idlemayor.Main.VM.Utilities;
-using Com.Talletor.Idlemayor.Modules.Popup.Signals;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
-using Com.Talletor.Idlemayor.Tutorial.Data;
 using Com.Talletor.Idlemayor.Tutorial.Signals;
 using Com.Talletor.Idlemayor.UI;
-using Com.Talletor.Idlemayor.UI.Commands;
-using Com.Talletor.Idlemayor.UI.Data.DataRefs;
 using Com.Talletor.Idlemayor.UI.VM.Constants;
 using Com.Talletor.Idlemayor.UI.VM.Data;
 using Com.Talletor.Idlemayor.UI.VM.Signals;

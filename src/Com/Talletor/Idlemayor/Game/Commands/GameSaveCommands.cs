@@ -143,6 +143,9 @@ namespace Com.Talletor.Idlemayor.Game.Commands
             private GameExperienceModel _ExperienceModel;
 
             [Inject]
+            private GameDonationModel _DonationModel;
+
+            [Inject]
             private GameHappinessModel _HappinessModel;
 
             [Inject]
@@ -173,6 +176,7 @@ namespace Com.Talletor.Idlemayor.Game.Commands
                 _WorldModel.Uninit();
                 _BuildingModel.Uninit();
                 _ExperienceModel.Uninit();
+                _DonationModel.Uninit();
                 _HappinessModel.Uninit();
                 _RegionModel.Uninit();
                 _ResearchModel.Uninit();

@@ -134,6 +134,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             int rowCount    = _WorldModel.RowCount;
             save.NodeBuildingType   = new BuildingTypes[ columnCount, rowCount ];
             save.NodeBuildingLevel  = new int[ columnCount, rowCount ];
+            save.LastConstructedBuilding = _BuildingModel.LastConstructedBuilding;
+            save.LastUpgradedBuilding    = _BuildingModel.LastUpgradedBuilding;
 
             IEnumerator<GameNode> buildingNodesEnumerator = _BuildingModel.GetBuildingNodesEnumerator();
             while( buildingNodesEnumerator.MoveNext() )

@@ -24,6 +24,15 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 		}
 
 		// **** PUBLIC METHODS **** //
+		/// <summary>
+		/// Donations are not saved, so an unload drops them with their views.
+		/// </summary>
+		public void Uninit()
+		{
+			_Donations.Clear();
+			_DonationIdCounter = 0;
+		}
+
 		public void AddDonation(DonationVO donation)
 		{
 			// A duplicate id throws before the signal is sent, so listeners only hear of stored

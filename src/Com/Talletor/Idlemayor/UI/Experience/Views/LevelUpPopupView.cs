@@ -29,8 +29,7 @@ namespace Com.Talletor.Idlemayor.UI.Experience.Views
         {
             _ViewLocalizedItem.AddStaticLabel(_TitleLabel, "leveluppopup_title");
             _ViewLocalizedItem.AddStaticLabel(_InfoLabel, "leveluppopup_info");
-            // The button reuses the donation popup's button label key.
-            _ViewLocalizedItem.AddStaticLabel(_LevelUpButtonLabel, "donationpopup_buttonlabel");
+            _ViewLocalizedItem.AddStaticLabel(_LevelUpButtonLabel, "leveluppopup_buttonlabel");
 
             _LevelUpButton.onClick.AddListener(onLevelUpButtonClickListener);
         }

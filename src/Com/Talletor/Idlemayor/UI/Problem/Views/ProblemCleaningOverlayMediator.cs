@@ -2,6 +2,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
     using Ralviria.Unity.UI.Views;
 	using Com.Talletor.Idlemayor.Game.Models.Impl;
+	using Com.Talletor.Idlemayor.Game.Signals;
 	using Com.Talletor.Idlemayor.Game.Utilities;
     using Com.Talletor.Idlemayor.UI.VM.Constants;
 	using Com.Talletor.Idlemayor.UI.VM.Data;
@@ -33,6 +34,9 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
         [Inject]
         private UIVMSignals.UIOpcode _UIOpcodeSignals;
+
+        [Inject]
+        private GameSaveSignals.Response.GameUnloaded _GameUnloadedSignal;
         #endregion
 
         public ProblemCleaningOverlayMediator() : base() { }
@@ -51,6 +55,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
             PostViewInitalize();
 
              _UIOpcodeSignals.AddListener(OnUIOpcode);
+            _GameUnloadedSignal.AddListener(OnGameUnloaded);
         }
 
         /// <summary>
@@ -59,6 +64,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
         public override void OnRemove()
         {
              _UIOpcodeSignals.RemoveListener(OnUIOpcode);
+            _GameUnloadedSignal.RemoveListener(OnGameUnloaded);
 
             _View.Uninitialize();
 
@@ -69,6 +75,14 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
 
         #region Signal Handlers
+        /// <summary>
+        /// Unloading cancels the cleaning program, so its overlay goes with it.
+        /// </summary>
+        private void OnGameUnloaded()
+        {
+            _View.Hide();
+        }
+
         private void OnClearButton()
         {
             _ProblemUtils.ClearProblem();

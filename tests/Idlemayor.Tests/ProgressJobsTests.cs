@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+using Com.Talletor.Idlemayor.Game.Constants;
+using Com.Talletor.Idlemayor.Game.Models.Impl;
+using Com.Talletor.Idlemayor.Game.Views;
+using Com.Talletor.Idlemayor.Tutorial.Constants;
+using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
+using Com.Talletor.Idlemayor.UI.Common.Utilities;
+using UnityEngine;
+using Xunit;
+
+namespace Idlemayor.Tests
+{
+    /// <summary>
+    /// Level up, regions and policies from a new game, through the tutorials on the way (clicked
+    /// once their pointer shows); experience and gold are given through the models.
+    /// </summary>
+    public class ProgressJobsTests
+    {
+        private static void Until(GameSession game, Func<bool> condition)
+        {
+            for (int step = 0; step < 150 && !condition(); step++)
+            {
+                game.Wait(0.1);
+            }
+            Assert.True(condition());
+        }
+
+        private static void Pointed(GameSession game)
+        {
+            Until(game, () => game.Active("_PointerContainer").Any());
+        }
+
+        private static void ClickWhenPointed(GameSession game, string pathSuffix)
+        {
+            Pointed(game);
+            game.Click(pathSuffix);
+        }
+
+        private static void TutorialDone(GameSession game)
+        {
+            Until(game, () => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.None);
+        }
+
+        /// <summary>Builds where the tutorial points; the upgrade popup follows.</summary>
+        private static void BuildAsLed(GameSession game)
+        {
+            Pointed(game);
+            game.Tap(game.Active("EmptyBuildingNode(Clone)").OrderBy(slot => Math.Abs(Camera.main.WorldToScreenPoint(slot.transform.position).x - 540)).First());
+            ClickWhenPointed(game, "ConstructionItem(Clone)");
+            ClickWhenPointed(game, "_BuildButton");
+            Until(game, () => game.Active("UpgradeBuilding_PopupView(Clone)/_UpgradeButton").Any());
+        }
+
+        /// <summary>The Intro (City Hall, one upgrade), then the experience of 4 levels.</summary>
+        private static GameSession NewTownReadyToLevelUp()
+        {
+            GameSession game = new GameSession();
+            Until(game, () => game.Active("_ContinueButton").Any());
+            game.Click("_ContinueButton");
+            BuildAsLed(game);
+            ClickWhenPointed(game, "_UpgradeButton");
+            game.Click("_CloseButton");
+            TutorialDone(game);
+            game.Get<GameExperienceModel>().ExperienceGained(200);
+            Pointed(game);
+            return game;
+        }
+
+        /// <summary>Levels up to 4 through the TownLevel, NewBuilding and Happiness tutorials.</summary>
+        private static GameSession TownAtLevel4()
+        {
+            GameSession game = NewTownReadyToLevelUp();
+            game.Click("_LevelUpReadyButton");
+            ClickWhenPointed(game, "_LevelUpButton");
+            Until(game, () => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.NewBuilding);
+            BuildAsLed(game);
+            game.Click("_CloseButton");
+            TutorialDone(game);
+            game.Click("_LevelUpReadyButton");
+            game.Click("_LevelUpButton");
+            Assert.True(game.Active("_HappinessBar").Any());
+            for (int page = 0; page < 3; page++)
+            {
+                Until(game, () => game.Active("_ContinueButton").Any());
+                game.Click("_ContinueButton");
+            }
+            TutorialDone(game);
+            game.Click("_LevelUpReadyButton");
+            game.Click("_LevelUpButton");
+            Pointed(game);
+            return game;
+        }
+
+        [Fact]
+        public void LevelUpButtonOpensTheGiftAndGetRaisesTheLevel()
+        {
+            GameSession game = NewTownReadyToLevelUp();
+            GameSimulationModel simulation = game.Get<GameSimulationModel>();
+            Assert.Equal("2", game.Text("_NextLevelReadyLabel"));
+            Assert.Contains("next level", game.Text("_TextContainer/_Text"));
+
+            game.Click("_LevelUpReadyButton");
+            Pointed(game);
+            Assert.Equal("2", game.Text("levelUp_PopupView(Clone)/_LevelLabel"));
+            Assert.Equal("$240.00", game.Text("_RewardAmountLabel"));
+            double money = simulation.Money;
+            game.Click("_LevelUpButton");
+
+            Assert.Equal(2, game.Get<GameExperienceModel>().Level);
+            Assert.InRange(simulation.Money - money, 240d, 250d);
+            // The experience left over already fills level 2, so the button stays for the next one.
+            Assert.Equal("3", game.Text("_NextLevelReadyLabel"));
+        }
+
+        [Fact]
+        public void PoliciesActivatePaysGoldRaisesTheTaxAndMaxesAtTen()
+        {
+            GameSession game = TownAtLevel4();
+            GameSimulationModel simulation = game.Get<GameSimulationModel>();
+            long gold = simulation.Gold;
+            double income = simulation.SimulationLastUpdateIncome;
+            string incomeLabel = game.Text("_IncomeRateLabel");
+
+            game.Click("_ResearchesButton");
+            Assert.Equal("POLICIES", game.Text("Researchs_PopupView(Clone)/_Title"));
+            ClickWhenPointed(game, "ResearchItem(Clone)");
+            Pointed(game);
+            Assert.Equal("Professional Bookkeeping", game.Text("ResearchDetail_PopupView(Clone)/_NameLabel"));
+            Assert.Equal("10", game.Text("_ResearchButtonGoldPriceLabel"));
+            game.Click("_ResearchButton");
+
+            Assert.Equal(gold - 10, simulation.Gold);
+            Assert.Equal(1, game.Get<GameResearchModel>().GetResearchLevel(GameResearchTypes.ProfessionalBookkeeping));
+            Assert.Equal(income * 1.5, simulation.SimulationLastUpdateIncome, 6);
+            Assert.NotEqual(incomeLabel, game.Text("_IncomeRateLabel"));
+            Assert.Equal("50%", game.Text("ResearchDetail_PopupView(Clone)/_TotalEffectLabel"));
+            Assert.Equal("20", game.Text("_ResearchButtonGoldPriceLabel"));
+
+            simulation.GoldEarned(1000);
+            for (int level = 2; level <= 10; level++)
+            {
+                game.Click("_ResearchButton");
+            }
+            Assert.Equal("500%", game.Text("ResearchDetail_PopupView(Clone)/_TotalEffectLabel"));
+            Assert.False(game.Active("_ResearchButton").Any());
+            Assert.True(game.Active("_MaxedIcon").Any());
+        }
+
+        [Fact]
+        public void RegionSignAtTheLevelUnlocksTheDistrictForItsDiscountedPrice()
+        {
+            GameSession game = TownAtLevel4();
+            game.Click("_ResearchesButton");
+            ClickWhenPointed(game, "ResearchItem(Clone)");
+            ClickWhenPointed(game, "_ResearchButton");
+            game.Click("_CloseButton");
+            TutorialDone(game);
+            GameObject Sign(int tier) => game.Active("RegionPurchase(Clone)").First(sign => sign.GetComponent<RegionPurchaseScript>().Tier == tier);
+
+            // Greendale Park (tier 1) opens at level 5: until then its sign shakes.
+            game.Tap(Sign(1));
+            Assert.NotNull(Sign(1).GetComponent<UIShakeEffectScript>());
+            Assert.False(game.Active("PurchaseRegion_PopupView(Clone)").Any());
+
+            // Manifest Destiny, the second policy, takes 5% off the district prices.
+            game.Get<GameSimulationModel>().GoldEarned(15);
+            game.Click("_ResearchesButton");
+            game.Active("ResearchItem(Clone)").Last().GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            game.Frames(30);
+            game.Click("_ResearchButton");
+            game.Click("_CloseButton");
+            game.Click("_LevelUpReadyButton");
+            game.Click("_LevelUpButton");
+            Assert.True(Sign(1).GetComponent<RegionPurchaseScript>().IsUnlocked);
+
+            game.Tap(Sign(1));
+            Assert.Equal("Greendale Park", game.Text("_RegionNameLabel"));
+            Assert.Equal("$950.00K", game.Text("_PurchaseCostLabel"));
+            GameSimulationModel simulation = game.Get<GameSimulationModel>();
+            double money = simulation.Money;
+            game.Click("_PurchaseButton");
+
+            Assert.InRange(money - simulation.Money, 949000d, 950000.01d);
+            Assert.True(game.Get<GameRegionModel>().GetIsRegionTierPuchased(1));
+            Assert.False(game.Active("RegionPurchase(Clone)").Any(sign => sign.GetComponent<RegionPurchaseScript>().Tier == 1));
+            // Its nodes are open and new houses may come to its blocks.
+            GameWorldModel world = game.Get<GameWorldModel>();
+            var nodes = Enumerable.Range(0, world.ColumnCount * world.RowCount).Select(i => world.GetNode(i % world.ColumnCount, i / world.ColumnCount).Data).Where(node => node.Tier == 1).ToList();
+            Assert.All(nodes, node => Assert.True(node.IsUnlocked));
+            Assert.Contains(nodes, node => node.NodeType == NodeTypes.ResidentBlock && node.NewResidencyRate > 0);
+        }
+    }
+}

@@ -1,0 +1,216 @@
+using System;
+using System.Linq;
+using Com.Talletor.Idlemayor.Game.Models.Impl;
+using Com.Talletor.Idlemayor.Game.Views;
+using Com.Talletor.Idlemayor.Tutorial.Constants;
+using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
+using UnityEngine;
+using Xunit;
+
+namespace Idlemayor.Tests
+{
+    /// <summary>
+    /// Jobs 13 and 14: the five tutorials played through their texts, masks, pointers and waits,
+    /// and the camera's drag, pinch, limits and focus.
+    /// </summary>
+    public class TutorialCameraJobsTests
+    {
+        private static Touch Finger(int id, float x, TouchPhase phase)
+        {
+            return new Touch { fingerId = id, position = new Vector2(x, 960), phase = phase };
+        }
+
+        /// <summary>
+        /// One finger dragged by dx from the centre, or (spread set) two fingers each moved
+        /// outward by spread, in ten steps, then lifted.
+        /// </summary>
+        private static void Drag(GameSession game, float dx, float spread = 0)
+        {
+            for (int step = 0; step <= 11; step++)
+            {
+                TouchPhase phase = step == 0 ? TouchPhase.Began : step == 11 ? TouchPhase.Ended : TouchPhase.Moved;
+                float part = Math.Min(step, 10) / 10f;
+                StandInHost.SetTouches(spread == 0
+                    ? new[] { Finger(0, 540 + dx * part, phase) }
+                    : new[] { Finger(0, 440 - spread * part, phase), Finger(1, 640 + spread * part, phase) });
+                StandInHost.RunFrame(GameSession.FRAME);
+            }
+            game.Frames(30);
+        }
+
+        private static void AssertTutorial(GameSession game, TutorialTypes tutorial, string text, bool masked, bool pointed)
+        {
+            Assert.Equal(tutorial, game.Get<TutorialModel>().ActiveTutorial);
+            Assert.Contains(text, game.Text("Tutorial_OverlayView(Clone)/_TextContainer/_Text"));
+            Assert.Equal(masked, game.Active("_MaskContainer").Any());
+            Assert.Equal(pointed, game.Active("_PointerContainer").Any());
+        }
+
+        private static GameObject NodeAtCentre(GameSession game, string name)
+        {
+            return game.Active(name).OrderBy(node => (Camera.main.WorldToScreenPoint(node.transform.position) - new Vector3(540, 960, 0)).magnitude).First();
+        }
+
+        /// <summary>Plays the Intro to its end and closes the upgrade popup.</summary>
+        private static GameSession NewGameAfterIntro(bool checkIntro = false)
+        {
+            GameSession game = new GameSession();
+            game.Wait(1.6);
+            game.Click("_ContinueButton");
+            game.Wait(1.6);
+            if (checkIntro)
+            {
+                // Masked and pointed slot in the middle of a zoomed camera that a drag cannot move.
+                AssertTutorial(game, TutorialTypes.Intro, "Service Slot", true, true);
+                Vector3 focus = Camera.main.transform.position;
+                Drag(game, 300);
+                Assert.Equal(focus.x, Camera.main.transform.position.x, 2);
+                Assert.Equal(4f, Camera.main.orthographicSize, 1);
+            }
+            game.Tap(NodeAtCentre(game, "EmptyBuildingNode(Clone)"));
+            game.Wait(1.8);
+            game.Click("ConstructionItem(Clone)");
+            game.Wait(1.8);
+            game.Click("_BuildButton");
+            game.Wait(3.5);
+            if (checkIntro)
+            {
+                AssertTutorial(game, TutorialTypes.Intro, "upgrade", true, true);
+            }
+            game.Click("_UpgradeButton");
+            game.Wait(4);
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
+            return game;
+        }
+
+        private static void LevelUp(GameSession game, long experience)
+        {
+            game.Get<GameExperienceModel>().ExperienceGained(experience);
+            game.Frames(5);
+            game.Click("_LevelUpReadyButton");
+            game.Wait(0.5);
+            game.Click("_LevelUpButton");
+        }
+
+        [Fact]
+        public void IntroLocksTheCameraOnItsMaskedSlotAndNoTutorialRunsAgainAfterARestart()
+        {
+            GameSession game = NewGameAfterIntro(checkIntro: true);
+            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
+
+            game = new GameSession(game.DataPath);
+            Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
+            Assert.Empty(game.Active("Tutorial_OverlayView(Clone)/_TextContainer"));
+        }
+
+        [Fact]
+        public void TownLevelWaitsForTheOpenPopupLeadsTheLevelUpAndNewBuildingFollowsOnTheSecondSlot()
+        {
+            GameSession game = NewGameAfterIntro();
+            game.Tap(NodeAtCentre(game, "CityHall(Clone)"));
+            game.Get<GameExperienceModel>().ExperienceGained(20);
+            Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
+            Assert.Equal(1, game.Get<TutorialModel>().PostponedCount);
+
+            game.Click("_CloseButton");
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.TownLevel, "next level", true, true);
+            game.Click("_LevelUpReadyButton");
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.TownLevel, "additional funds", true, true);
+            game.Click("_LevelUpButton");
+            Assert.Equal(2, game.Get<GameExperienceModel>().Level);
+            game.Wait(1.5);
+            AssertTutorial(game, TutorialTypes.TownLevel, "unlock", false, false);
+
+            game.Wait(5.5);
+            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.TownLevel));
+            AssertTutorial(game, TutorialTypes.NewBuilding, "new service", true, true);
+            game.Tap(NodeAtCentre(game, "EmptyBuildingNode(Clone)"));
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.NewBuilding, "Waterworks", true, true);
+            game.Click("ConstructionItem(Clone)");
+            game.Wait(2.5);
+            game.Click("_BuildButton");
+            game.Wait(5);
+            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.NewBuilding));
+            Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
+            Assert.Equal("WATERWORKS", game.Text("UpgradeBuilding_PopupView(Clone)/_TitleLabel"));
+        }
+
+        [Fact]
+        public void HappinessAndResearchRunWhenTheyUnlockAndAreKeptDoneAfterARestart()
+        {
+            GameSession game = NewGameAfterIntro();
+            game.Get<TutorialModel>().SetTutorialAsCompleted(TutorialTypes.TownLevel);
+            game.Get<TutorialModel>().SetTutorialAsCompleted(TutorialTypes.NewBuilding);
+            LevelUp(game, 20);
+            LevelUp(game, 40);
+            game.Wait(3);
+            AssertTutorial(game, TutorialTypes.Happiness, "unlocked", true, false);
+            game.Click("_ContinueButton");
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.Happiness, "Problems", false, false);
+            Assert.Single(game.Active("_ImageContainer"));
+            game.Click("_ContinueButton");
+            game.Wait(2.5);
+            game.Click("_ContinueButton");
+            game.Wait(4);
+            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Happiness));
+
+            LevelUp(game, 60);
+            game.Wait(2);
+            Assert.Equal(TutorialTypes.Research, game.Get<TutorialModel>().ActiveTutorial);
+            Assert.True(game.Active("_PointerContainer").Any());
+            game.Click("_ResearchesButton");
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.Research, "policies", true, true);
+            game.Click("ResearchItem(Clone)");
+            game.Wait(2.5);
+            AssertTutorial(game, TutorialTypes.Research, "increase your income", true, true);
+            long gold = game.Get<GameSimulationModel>().Gold;
+            game.Click("_ResearchButton");
+            game.Wait(4);
+            Assert.Equal(gold - 10, game.Get<GameSimulationModel>().Gold);
+            Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
+
+            game = new GameSession(game.DataPath);
+            foreach (TutorialTypes tutorial in new[] { TutorialTypes.Intro, TutorialTypes.TownLevel, TutorialTypes.NewBuilding, TutorialTypes.Happiness, TutorialTypes.Research })
+            {
+                Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(tutorial));
+            }
+            Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
+        }
+
+        [Fact]
+        public void DragMovesAndPinchZoomsWithinTheLimitsAndASelectionIsFocusedUntilUnselected()
+        {
+            GameSession game = NewGameAfterIntro();
+            Vector3 start = Camera.main.transform.position;
+            float minSize = Camera.main.orthographicSize;
+
+            Drag(game, 300);
+            Assert.Equal(start.x - 300 * 2 * minSize / 1920, Camera.main.transform.position.x, 1);
+            Drag(game, -6000);
+            float limit = Camera.main.transform.position.x;
+            Assert.True(limit < start.x + 6000 * 2 * minSize / 1920 - 5);
+            Drag(game, -300);
+            Assert.Equal(limit, Camera.main.transform.position.x, 3);
+
+            Drag(game, 0, 200);
+            Assert.Equal(minSize, Camera.main.orthographicSize, 3);
+            Drag(game, 0, -90);
+            Assert.Equal(2 * minSize, Camera.main.orthographicSize, 1);
+            Drag(game, 0, -90);
+            Assert.Equal(2 * minSize, Camera.main.orthographicSize, 1);
+
+            GameObject cityHall = NodeAtCentre(game, "CityHall(Clone)");
+            game.Tap(cityHall);
+            game.Frames(30);
+            Assert.Equal(4f, Camera.main.orthographicSize, 1);
+            Assert.Equal(cityHall.transform.position.x, Camera.main.transform.position.x, 1);
+            game.Click("_CloseButton");
+            Assert.Equal(minSize, Camera.main.orthographicSize, 1);
+        }
+    }
+}

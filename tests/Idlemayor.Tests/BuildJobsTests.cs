@@ -2,7 +2,6 @@ using System.Linq;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.Game.Views;
 using Com.Talletor.Idlemayor.UI.Common.Utilities;
 using UnityEngine;
 using Xunit;
@@ -14,27 +13,11 @@ namespace Idlemayor.Tests
     /// </summary>
     public class BuildJobsTests
     {
-        /// <summary>
-        /// Follows the Intro to the new-building popup: continue, tap the first service slot
-        /// (column 1, row 1), pick City Hall.
-        /// </summary>
-        private static GameSession OpenCityHallPopup()
-        {
-            GameSession game = new GameSession();
-            game.Wait(1.6);
-            game.Click("_ContinueButton");
-            game.Wait(2);
-            game.Tap(game.Active("EmptyBuildingNode(Clone)").First(node => node.GetComponent<NodeViewScript>().Column == 1 && node.GetComponent<NodeViewScript>().Row == 1));
-            game.Wait(2.2);
-            game.Click("ConstructionItem(Clone)");
-            game.Wait(2.2);
-            return game;
-        }
-
         [Fact]
         public void BuildPaysThePricePlacesTheBuildingGrantsTheRewardAndOpensTheUpgradePopup()
         {
-            GameSession game = OpenCityHallPopup();
+            GameSession game = new GameSession();
+            game.PlayIntroToTheNewBuildingPopup();
             GameSimulationModel simulation = game.Get<GameSimulationModel>();
             Assert.Equal("CITY HALL", game.Text("NewBuilding_PopupView(Clone)/_Title"));
             Assert.Equal("$10.00", game.Text("_BuildCostLabel"));
@@ -63,13 +46,11 @@ namespace Idlemayor.Tests
         [Fact]
         public void UpgradePaysTheNextLevelRaisesItGrantsTheRewardAndShowsTheNextLevel()
         {
-            GameSession game = OpenCityHallPopup();
-            game.Click("_BuildButton");
-            game.Wait(3);
+            GameSession game = new GameSession();
+            game.PlayIntro();
             GameSimulationModel simulation = game.Get<GameSimulationModel>();
             GameBuildingModel buildings = game.Get<GameBuildingModel>();
 
-            game.Click("_UpgradeButton");
             Assert.Equal(2, buildings.GetActiveBuildingNodes()[0].Data.BuildingLevel);
             Assert.Equal(6, game.Get<GameExperienceModel>().Experience);
             Assert.Equal("LVL\n2", game.Text("_LevelLabel"));
@@ -95,10 +76,8 @@ namespace Idlemayor.Tests
         [Fact]
         public void TaxIncomeAddsTheIncomeShownInTheHudEveryCycle()
         {
-            GameSession game = OpenCityHallPopup();
-            game.Click("_BuildButton");
-            game.Wait(3);
-            game.Click("_UpgradeButton");
+            GameSession game = new GameSession();
+            game.PlayIntro();
             game.Click("_CloseButton");
             GameSimulationModel simulation = game.Get<GameSimulationModel>();
             double money = simulation.Money;

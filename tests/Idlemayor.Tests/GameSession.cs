@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Com.Talletor.Idlemayor.Game.Views;
 using Com.Talletor.Idlemayor.Main.Context;
+using Com.Talletor.Idlemayor.Tutorial.Constants;
+using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using Minic.DI;
 using Ralviria.Unity.MVC.Context;
 using UnityEngine;
@@ -60,6 +63,20 @@ namespace Idlemayor.Tests
             }
         }
 
+        /// <summary>Runs the game until the condition holds (tutorial steps wait on real time).</summary>
+        public void Until(Func<bool> condition, double seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("Timed out\n" + Screen());
+                }
+                Wait(0.1);
+            }
+        }
+
         public static string PathOf(GameObject gameObject)
         {
             var names = new List<string>();
@@ -88,8 +105,11 @@ namespace Idlemayor.Tests
             return Active(pathSuffix).Select(gameObject => gameObject.GetComponent<Text>()).First(text => text != null).text;
         }
 
-        /// <summary>Clicks the active, interactable button whose path ends with the suffix.</summary>
-        public void Click(string pathSuffix)
+        /// <summary>
+        /// Clicks the active, interactable button whose path ends with the suffix, then runs the
+        /// frames (none to watch what follows the click).
+        /// </summary>
+        public void Click(string pathSuffix, int frames = 30)
         {
             Button button = Active(pathSuffix).Select(gameObject => gameObject.GetComponent<Button>())
                 .FirstOrDefault(candidate => candidate != null && candidate.enabled && candidate.interactable);
@@ -98,7 +118,53 @@ namespace Idlemayor.Tests
                 throw new InvalidOperationException("No active button at " + pathSuffix + "\n" + Screen());
             }
             button.onClick.Invoke();
-            Frames(30);
+            Frames(frames);
+        }
+
+        /// <summary>Clicks each button in turn once it shows.</summary>
+        public void ClickWhenShown(params string[] pathSuffixes)
+        {
+            foreach (string pathSuffix in pathSuffixes)
+            {
+                Until(() => Active(pathSuffix).Any());
+                Click(pathSuffix);
+            }
+        }
+
+        /// <summary>Waits for the tutorial's pointer (shown once its step waits for the player).</summary>
+        public void WaitForPointer()
+        {
+            Until(() => Active("Tutorial_OverlayView(Clone)/_PointerContainer").Any());
+        }
+
+        public void ClickWhenPointed(string pathSuffix)
+        {
+            WaitForPointer();
+            Click(pathSuffix);
+        }
+
+        /// <summary>
+        /// Plays the Intro on a new game through the real buttons up to City Hall's new-building
+        /// popup: continue, tap the first service slot (column 1, row 1), pick City Hall.
+        /// </summary>
+        public void PlayIntroToTheNewBuildingPopup()
+        {
+            ClickWhenShown("_ContinueButton");
+            WaitForPointer();
+            Tap(Active("EmptyBuildingNode(Clone)").First(node => node.GetComponent<NodeViewScript>().Column == 1 && node.GetComponent<NodeViewScript>().Row == 1));
+            ClickWhenPointed("ConstructionItem(Clone)");
+            WaitForPointer();
+        }
+
+        /// <summary>
+        /// Plays the Intro to its end: City Hall built and upgraded once; the upgrade popup stays open.
+        /// </summary>
+        public void PlayIntro()
+        {
+            PlayIntroToTheNewBuildingPopup();
+            ClickWhenPointed("_BuildButton");
+            ClickWhenPointed("_UpgradeButton");
+            Until(() => Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
         }
 
         /// <summary>Taps the screen where the world object is seen.</summary>

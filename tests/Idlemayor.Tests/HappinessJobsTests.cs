@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
@@ -17,66 +16,23 @@ namespace Idlemayor.Tests
     /// </summary>
     public class HappinessJobsTests
     {
-        /// <summary>Runs the game until the condition holds (tutorial steps wait on real time).</summary>
-        private static void Until(GameSession game, Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "Timed out\n" + game.Screen());
-                game.Wait(0.1);
-            }
-        }
-
-        /// <summary>Waits for the tutorial's pointer, then clicks the button (or taps the node).</summary>
-        private static void Step(GameSession game, string name, Func<NodeViewScript, bool> node = null)
-        {
-            Until(game, () => game.Active("Tutorial_OverlayView(Clone)/_PointerContainer").Any());
-            if (node == null)
-            {
-                game.Click(name);
-            }
-            else
-            {
-                game.Tap(game.Active(name).First(gameObject => node(gameObject.GetComponent<NodeViewScript>())));
-            }
-        }
-
-        private static void Done(GameSession game, TutorialTypes tutorial)
-        {
-            Until(game, () => game.Get<TutorialModel>().GetIsTutorialCompleted(tutorial));
-        }
-
-        private static void Press(GameSession game, params string[] buttons)
-        {
-            foreach (string button in buttons)
-            {
-                Until(game, () => game.Active(button).Any());
-                game.Click(button);
-            }
-        }
-
         private static GameSession PlayToHappiness()
         {
             GameSession game = new GameSession();
-            Press(game, "_ContinueButton");
-            Step(game, "EmptyBuildingNode(Clone)", node => node.Column == 1 && node.Row == 1);
-            Step(game, "ConstructionItem(Clone)");
-            Step(game, "_BuildButton");
-            Step(game, "_UpgradeButton");
-            Done(game, TutorialTypes.Intro);
-            Press(game, "UpgradeBuilding_PopupView(Clone)/_CloseButton");
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
 
             game.Get<GameExperienceModel>().ExperienceGained(59);
-            Step(game, "_LevelUpReadyButton");
-            Step(game, "_LevelUpButton");
-            Done(game, TutorialTypes.TownLevel);
-            Step(game, "EmptyBuildingNode(Clone)", node => node.Column >= 3 && node.Row < 3);
-            Step(game, "ConstructionItem(Clone)");
-            Step(game, "_BuildButton");
-            Done(game, TutorialTypes.NewBuilding);
-            Press(game, "UpgradeBuilding_PopupView(Clone)/_CloseButton", "_LevelUpReadyButton", "_LevelUpButton", "_ContinueButton", "_ContinueButton", "_ContinueButton");
-            Done(game, TutorialTypes.Happiness);
+            game.ClickWhenPointed("_LevelUpReadyButton");
+            game.ClickWhenPointed("_LevelUpButton");
+            game.Until(() => game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.TownLevel));
+            game.WaitForPointer();
+            game.Tap(game.Active("EmptyBuildingNode(Clone)").First(slot => slot.GetComponent<NodeViewScript>().Column >= 3 && slot.GetComponent<NodeViewScript>().Row < 3));
+            game.ClickWhenPointed("ConstructionItem(Clone)");
+            game.ClickWhenPointed("_BuildButton");
+            game.Until(() => game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.NewBuilding));
+            game.ClickWhenShown("UpgradeBuilding_PopupView(Clone)/_CloseButton", "_LevelUpReadyButton", "_LevelUpButton", "_ContinueButton", "_ContinueButton", "_ContinueButton");
+            game.Until(() => game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Happiness));
             Assert.Equal("50%", game.Text("_HappinessLabel"));
             return game;
         }

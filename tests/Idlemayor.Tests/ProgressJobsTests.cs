@@ -17,53 +17,19 @@ namespace Idlemayor.Tests
     /// </summary>
     public class ProgressJobsTests
     {
-        private static void Until(GameSession game, Func<bool> condition)
-        {
-            for (int step = 0; step < 150 && !condition(); step++)
-            {
-                game.Wait(0.1);
-            }
-            Assert.True(condition());
-        }
-
-        private static void Pointed(GameSession game)
-        {
-            Until(game, () => game.Active("_PointerContainer").Any());
-        }
-
-        private static void ClickWhenPointed(GameSession game, string pathSuffix)
-        {
-            Pointed(game);
-            game.Click(pathSuffix);
-        }
-
         private static void TutorialDone(GameSession game)
         {
-            Until(game, () => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.None);
-        }
-
-        /// <summary>Builds where the tutorial points; the upgrade popup follows.</summary>
-        private static void BuildAsLed(GameSession game)
-        {
-            Pointed(game);
-            game.Tap(game.Active("EmptyBuildingNode(Clone)").OrderBy(slot => Math.Abs(Camera.main.WorldToScreenPoint(slot.transform.position).x - 540)).First());
-            ClickWhenPointed(game, "ConstructionItem(Clone)");
-            ClickWhenPointed(game, "_BuildButton");
-            Until(game, () => game.Active("UpgradeBuilding_PopupView(Clone)/_UpgradeButton").Any());
+            game.Until(() => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.None);
         }
 
         /// <summary>The Intro (City Hall, one upgrade), then the experience of 4 levels.</summary>
         private static GameSession NewTownReadyToLevelUp()
         {
             GameSession game = new GameSession();
-            Until(game, () => game.Active("_ContinueButton").Any());
-            game.Click("_ContinueButton");
-            BuildAsLed(game);
-            ClickWhenPointed(game, "_UpgradeButton");
+            game.PlayIntro();
             game.Click("_CloseButton");
-            TutorialDone(game);
             game.Get<GameExperienceModel>().ExperienceGained(200);
-            Pointed(game);
+            game.WaitForPointer();
             return game;
         }
 
@@ -72,23 +38,23 @@ namespace Idlemayor.Tests
         {
             GameSession game = NewTownReadyToLevelUp();
             game.Click("_LevelUpReadyButton");
-            ClickWhenPointed(game, "_LevelUpButton");
-            Until(game, () => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.NewBuilding);
-            BuildAsLed(game);
-            game.Click("_CloseButton");
+            game.ClickWhenPointed("_LevelUpButton");
+            game.Until(() => game.Get<TutorialModel>().ActiveTutorial == TutorialTypes.NewBuilding);
+            // Builds where the tutorial points.
+            game.WaitForPointer();
+            game.Tap(game.Active("EmptyBuildingNode(Clone)").OrderBy(slot => Math.Abs(Camera.main.WorldToScreenPoint(slot.transform.position).x - 540)).First());
+            game.ClickWhenPointed("ConstructionItem(Clone)");
+            game.ClickWhenPointed("_BuildButton");
+            game.ClickWhenShown("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             TutorialDone(game);
             game.Click("_LevelUpReadyButton");
             game.Click("_LevelUpButton");
             Assert.True(game.Active("_HappinessBar").Any());
-            for (int page = 0; page < 3; page++)
-            {
-                Until(game, () => game.Active("_ContinueButton").Any());
-                game.Click("_ContinueButton");
-            }
+            game.ClickWhenShown("_ContinueButton", "_ContinueButton", "_ContinueButton");
             TutorialDone(game);
             game.Click("_LevelUpReadyButton");
             game.Click("_LevelUpButton");
-            Pointed(game);
+            game.WaitForPointer();
             return game;
         }
 
@@ -101,7 +67,7 @@ namespace Idlemayor.Tests
             Assert.Contains("next level", game.Text("_TextContainer/_Text"));
 
             game.Click("_LevelUpReadyButton");
-            Pointed(game);
+            game.WaitForPointer();
             Assert.Equal("2", game.Text("levelUp_PopupView(Clone)/_LevelLabel"));
             Assert.Equal("$240.00", game.Text("_RewardAmountLabel"));
             double money = simulation.Money;
@@ -124,8 +90,8 @@ namespace Idlemayor.Tests
 
             game.Click("_ResearchesButton");
             Assert.Equal("POLICIES", game.Text("Researchs_PopupView(Clone)/_Title"));
-            ClickWhenPointed(game, "ResearchItem(Clone)");
-            Pointed(game);
+            game.ClickWhenPointed("ResearchItem(Clone)");
+            game.WaitForPointer();
             Assert.Equal("Professional Bookkeeping", game.Text("ResearchDetail_PopupView(Clone)/_NameLabel"));
             Assert.Equal("10", game.Text("_ResearchButtonGoldPriceLabel"));
             game.Click("_ResearchButton");
@@ -152,8 +118,8 @@ namespace Idlemayor.Tests
         {
             GameSession game = TownAtLevel4();
             game.Click("_ResearchesButton");
-            ClickWhenPointed(game, "ResearchItem(Clone)");
-            ClickWhenPointed(game, "_ResearchButton");
+            game.ClickWhenPointed("ResearchItem(Clone)");
+            game.ClickWhenPointed("_ResearchButton");
             game.Click("_CloseButton");
             TutorialDone(game);
             GameObject Sign(int tier) => game.Active("RegionPurchase(Clone)").First(sign => sign.GetComponent<RegionPurchaseScript>().Tier == tier);

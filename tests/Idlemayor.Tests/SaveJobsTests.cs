@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Views;
 using Com.Talletor.Idlemayor.Main.Settings.Models.Impl;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
@@ -22,32 +21,13 @@ namespace Idlemayor.Tests
     /// </summary>
     public class SaveJobsTests
     {
-        /// <summary>
-        /// Plays the Intro to its end (saves are blocked until then) and closes the upgrade popup.
-        /// </summary>
-        private static GameSession NewGameAfterIntro()
-        {
-            GameSession game = new GameSession();
-            game.Wait(1.6);
-            game.Click("_ContinueButton");
-            game.Wait(1.6);
-            game.Tap(game.Active("EmptyBuildingNode(Clone)").First(node => node.GetComponent<NodeViewScript>().Column == 1 && node.GetComponent<NodeViewScript>().Row == 1));
-            game.Wait(1.8);
-            game.Click("ConstructionItem(Clone)");
-            game.Wait(1.8);
-            game.Click("_BuildButton");
-            game.Wait(3.5);
-            game.Click("_UpgradeButton");
-            game.Wait(4);
-            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
-            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
-            return game;
-        }
-
         [Fact]
         public void OfflineEarningsAfterARestartOrAPauseAreShownAndClaimedOnce()
         {
-            GameSession game = NewGameAfterIntro();
+            // Saves are blocked until the Intro ends.
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             StandInHost.SendApplicationQuit();
             game.Wait(2.2);
 
@@ -108,7 +88,9 @@ namespace Idlemayor.Tests
         [Fact]
         public void PauseSavesAndUnloadsResumeAndRestartRestoreTheGameAndResetStartsOver()
         {
-            GameSession game = NewGameAfterIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             string save = Path.Combine(game.DataPath, "SaveData.sbr");
             game.Get<GameResearchModel>().UpgradeResearch(GameResearchTypes.ProfessionalBookkeeping);
             game.Get<GameRegionModel>().RegionTierPurchased(1);

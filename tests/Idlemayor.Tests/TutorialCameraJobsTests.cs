@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
-using Com.Talletor.Idlemayor.Game.Views;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using UnityEngine;
@@ -51,38 +50,6 @@ namespace Idlemayor.Tests
             return game.Active(name).OrderBy(node => (Camera.main.WorldToScreenPoint(node.transform.position) - new Vector3(540, 960, 0)).magnitude).First();
         }
 
-        /// <summary>Plays the Intro to its end and closes the upgrade popup.</summary>
-        private static GameSession NewGameAfterIntro(bool checkIntro = false)
-        {
-            GameSession game = new GameSession();
-            game.Wait(1.6);
-            game.Click("_ContinueButton");
-            game.Wait(1.6);
-            if (checkIntro)
-            {
-                // Masked and pointed slot in the middle of a zoomed camera that a drag cannot move.
-                AssertTutorial(game, TutorialTypes.Intro, "Service Slot", true, true);
-                Vector3 focus = Camera.main.transform.position;
-                Drag(game, 300);
-                Assert.Equal(focus.x, Camera.main.transform.position.x, 2);
-                Assert.Equal(4f, Camera.main.orthographicSize, 1);
-            }
-            game.Tap(NodeAtCentre(game, "EmptyBuildingNode(Clone)"));
-            game.Wait(1.8);
-            game.Click("ConstructionItem(Clone)");
-            game.Wait(1.8);
-            game.Click("_BuildButton");
-            game.Wait(3.5);
-            if (checkIntro)
-            {
-                AssertTutorial(game, TutorialTypes.Intro, "upgrade", true, true);
-            }
-            game.Click("_UpgradeButton");
-            game.Wait(4);
-            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
-            return game;
-        }
-
         private static void LevelUp(GameSession game, long experience)
         {
             game.Get<GameExperienceModel>().ExperienceGained(experience);
@@ -95,8 +62,22 @@ namespace Idlemayor.Tests
         [Fact]
         public void IntroLocksTheCameraOnItsMaskedSlotAndNoTutorialRunsAgainAfterARestart()
         {
-            GameSession game = NewGameAfterIntro(checkIntro: true);
-            Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
+            GameSession game = new GameSession();
+            game.ClickWhenShown("_ContinueButton");
+            game.WaitForPointer();
+            // Masked and pointed slot in the middle of a zoomed camera that a drag cannot move.
+            AssertTutorial(game, TutorialTypes.Intro, "Service Slot", true, true);
+            Vector3 focus = Camera.main.transform.position;
+            Drag(game, 300);
+            Assert.Equal(focus.x, Camera.main.transform.position.x, 2);
+            Assert.Equal(4f, Camera.main.orthographicSize, 1);
+            game.Tap(NodeAtCentre(game, "EmptyBuildingNode(Clone)"));
+            game.ClickWhenPointed("ConstructionItem(Clone)");
+            game.ClickWhenPointed("_BuildButton");
+            game.WaitForPointer();
+            AssertTutorial(game, TutorialTypes.Intro, "upgrade", true, true);
+            game.Click("_UpgradeButton");
+            game.Until(() => game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
 
             game = new GameSession(game.DataPath);
             Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
@@ -106,7 +87,9 @@ namespace Idlemayor.Tests
         [Fact]
         public void TownLevelWaitsForTheOpenPopupLeadsTheLevelUpAndNewBuildingFollowsOnTheSecondSlot()
         {
-            GameSession game = NewGameAfterIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             game.Tap(NodeAtCentre(game, "CityHall(Clone)"));
             game.Get<GameExperienceModel>().ExperienceGained(20);
             Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
@@ -141,7 +124,9 @@ namespace Idlemayor.Tests
         [Fact]
         public void HappinessAndResearchRunWhenTheyUnlockAndAreKeptDoneAfterARestart()
         {
-            GameSession game = NewGameAfterIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             game.Get<TutorialModel>().SetTutorialAsCompleted(TutorialTypes.TownLevel);
             game.Get<TutorialModel>().SetTutorialAsCompleted(TutorialTypes.NewBuilding);
             LevelUp(game, 20);
@@ -185,7 +170,9 @@ namespace Idlemayor.Tests
         [Fact]
         public void DragMovesAndPinchZoomsWithinTheLimitsAndASelectionIsFocusedUntilUnselected()
         {
-            GameSession game = NewGameAfterIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
             Vector3 start = Camera.main.transform.position;
             float minSize = Camera.main.orthographicSize;
 

@@ -14,32 +14,6 @@ namespace Idlemayor.Tests
     /// </summary>
     public class WorldEffectsJobsTests
     {
-        /// <summary>
-        /// Plays the Intro to its end: City Hall built and upgraded once; the upgrade popup stays open.
-        /// </summary>
-        private static GameSession PlayIntro()
-        {
-            GameSession game = new GameSession();
-            game.Wait(1.6);
-            game.Click("_ContinueButton");
-            game.Wait(1.6);
-            game.Tap(game.Active("EmptyBuildingNode(Clone)").First());
-            game.Wait(1.8);
-            game.Click("ConstructionItem(Clone)");
-            game.Wait(1.8);
-            game.Click("_BuildButton");
-            game.Wait(2);
-            game.Click("_UpgradeButton");
-            game.Wait(3.5);
-            return game;
-        }
-
-        /// <summary>Clicks without running frames, so what follows the click can be watched.</summary>
-        private static void Press(GameSession game, string pathSuffix)
-        {
-            game.Active(pathSuffix).Select(gameObject => gameObject.GetComponent<Button>()).First(button => button != null).onClick.Invoke();
-        }
-
         private static int DrawnHouses(GameSession game)
         {
             return game.Active("").Count(house => house.transform.parent != null && house.transform.parent.gameObject.name == "ResidentBlockNode(Clone)"
@@ -80,12 +54,13 @@ namespace Idlemayor.Tests
                 Assert.InRange((cars[i].transform.position - start[i]).magnitude, 0.15f, 0.55f);
             }
 
-            game = PlayIntro();
+            game = new GameSession();
+            game.PlayIntro();
             GameResidencyModel residency = game.Get<GameResidencyModel>();
             int drawn = DrawnHouses(game);
             Assert.True(residency.HouseCount > drawn);
 
-            Press(game, "UpgradeBuilding_PopupView(Clone)/_CloseButton");
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton", frames: 0);
             for (int frame = 0; frame < 60 && !game.Active("NewHouseEffect(Clone)").Any(); frame++)
             {
                 game.Frames(1);
@@ -100,7 +75,8 @@ namespace Idlemayor.Tests
         [Fact]
         public void MoneyAndGoldFlyToTheirOwnCountersWithTheirSounds()
         {
-            GameSession game = PlayIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
             GameSimulationModel simulation = game.Get<GameSimulationModel>();
             Vector3 money = game.Active("_MoneyLabel").Single().transform.position;
             Vector3 gold = game.Active("_GoldLabel").Single().transform.position;
@@ -114,7 +90,7 @@ namespace Idlemayor.Tests
             {
                 game.Click("_UpgradeButton");
             }
-            Press(game, "_UpgradeButton");
+            game.Click("_UpgradeButton", frames: 0);
             Vector3 landed = Flight(game, "FlyingGold(Clone)");
             Assert.True((landed - gold).magnitude < (landed - money).magnitude, "gold landed at " + landed);
             Assert.Equal("_GoldRewardSound", clips.Last().name);
@@ -126,7 +102,7 @@ namespace Idlemayor.Tests
             StandInHost.SendApplicationPause(false);
             game.Frames(30);
             string before = game.Text("_MoneyLabel");
-            Press(game, "_RedeemButton");
+            game.Click("_RedeemButton", frames: 0);
             game.Frames(2);
             Assert.Equal(before, game.Text("_MoneyLabel"));
             landed = Flight(game, "FlyingMoney(Clone)");
@@ -138,7 +114,8 @@ namespace Idlemayor.Tests
         [Fact]
         public void LabelsAreFilledFromTheEnglishStringsWithTheirArguments()
         {
-            GameSession game = PlayIntro();
+            GameSession game = new GameSession();
+            game.PlayIntro();
             void NoRawLabel()
             {
                 foreach (Text label in game.Active("IdlemayorContext/UI/").Select(gameObject => gameObject.GetComponent<Text>()).Where(text => text != null && text.enabled))

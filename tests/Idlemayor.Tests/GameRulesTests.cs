@@ -1,97 +1,31 @@
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using Com.Talletor.Idlemayor.Game.Commands;
 using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Grid;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
-using Com.Talletor.Idlemayor.Game.Resource.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Signals;
 using Com.Talletor.Idlemayor.Game.Utilities;
-using Com.Talletor.Idlemayor.Main.Context;
-using Minic.DI;
-using Ralviria.Unity.MVC.Context;
-using Ralviria.Unity.MVC.Signaling;
 using Xunit;
 
 namespace Idlemayor.Tests
 {
     /// <summary>
-    /// The game rules on a new game made as the program makes it: models, utilities, signals and
-    /// the building and reward commands bound in the injector, the design data from
-    /// IdlemayorContext, and the new game state from GameSaveUtils.
+    /// The game rules on a new game as the program joins it: the scene built, the context
+    /// launched, and the models and utilities read from its injector.
     /// </summary>
     public class GameRulesTests
     {
-        private readonly Injector _Injector = new Injector(false);
-        private readonly SignalCommandBinder _Binder;
+        private readonly GameSession _Game = new GameSession();
         private readonly List<ResidencyChangeVO> _NewHouses = new List<ResidencyChangeVO>();
 
         public GameRulesTests()
         {
-            _Binder = new SignalCommandBinder(_Injector, (error, message) => { });
-
-            Bind<GameDataModel>(); Bind<GameWorldModel>(); Bind<GameBuildingModel>(); Bind<GameDonationModel>();
-            Bind<GameExperienceModel>(); Bind<GameHappinessModel>(); Bind<GameRegionModel>(); Bind<GameResearchModel>();
-            Bind<GameResidencyModel>(); Bind<GameSimulationModel>();
-            Bind<GameBuildingUtils>(); Bind<GameDonationUtils>(); Bind<GameExperienceUtils>(); Bind<GameRegionUtils>();
-            Bind<GameResearchUtils>(); Bind<GameResidencyUtils>(); Bind<GameRewardUtils>(); Bind<GameSaveUtils>();
-            Bind<GameSimulationUtils>();
-            GameResourceModel resourceModel = new GameResourceModel(null);
-            resourceModel.AddHouseSprite(null);
-            resourceModel.AddHouseSprite(null);
-            _Injector.AddBinding<GameResourceModel>().ToValue(resourceModel);
-
-            _Binder.BindSignal<GameBuildingSignals.Request.BuildBuilding, GameBuildingSignals.Request.BuildBuilding.Command>().
-                ToCommand<GameBuildingCommands.BuildBuilding>();
-            _Binder.BindSignal<GameBuildingSignals.Request.UpgradeBuilding, GameBuildingSignals.Request.UpgradeBuilding.Command>().
-                ToCommand<GameBuildingCommands.UpgradeBuilding>();
-            _Binder.BindSignal<GameBuildingSignals.Response.BuildingBuilt, GameBuildingSignals.Response.BuildingBuilt.Command>().
-                ToCommand<GameRewardCommands.BuildingBuilt>();
-            _Binder.BindSignal<GameBuildingSignals.Response.BuildingUpgraded, GameBuildingSignals.Response.BuildingUpgraded.Command>().
-                ToCommand<GameRewardCommands.BuildingUpgraded>();
-            _Binder.BindSignal<GameSaveSignals.Request.SaveGame, GameSaveSignals.Request.SaveGame.Command>();
-            _Binder.BindSignal<GameSimulationSignals.Response.MoneySpend, GameSimulationSignals.Response.MoneySpend.Command>();
-            _Binder.BindSignal<GameSimulationSignals.Response.MoneyEarned, GameSimulationSignals.Response.MoneyEarned.Command>();
-            _Binder.BindSignal<GameSimulationSignals.Response.GoldSpend, GameSimulationSignals.Response.GoldSpend.Command>();
-            _Binder.BindSignal<GameSimulationSignals.Response.GoldEarned, GameSimulationSignals.Response.GoldEarned.Command>();
-            _Binder.BindSignal<GameExperienceSignals.Response.ExperienceGained, GameExperienceSignals.Response.ExperienceGained.Command>();
-            _Binder.BindSignal<GameExperienceSignals.Response.LevelledUp, GameExperienceSignals.Response.LevelledUp.Command>();
-            _Binder.BindSignal<GameHappinessSignals.Response.HappinessUnlocked, GameHappinessSignals.Response.HappinessUnlocked.Command>();
-            _Binder.BindSignal<GameHappinessSignals.Response.HappinessIncreased, GameHappinessSignals.Response.HappinessIncreased.Command>();
-            _Binder.BindSignal<GameDonationSignals.Response.DonationAdded, GameDonationSignals.Response.DonationAdded.Command>();
-            _Binder.BindSignal<GameResearchSignals.Response.ResearchUnlocked, GameResearchSignals.Response.ResearchUnlocked.Command>();
-            _Binder.BindSignal<GameResidencySignals.Response.NewResidencies, GameResidencySignals.Response.NewResidencies.Command>();
             Get<GameResidencySignals.Response.NewResidencies>().AddListener(houses => _NewHouses.AddRange(houses));
-
-            // The design data, filled by the program's own LoadGameData.
-            IdlemayorContext context = (IdlemayorContext)RuntimeHelpers.GetUninitializedObject(typeof(IdlemayorContext));
-            typeof(MVCContext).GetField("_Injector", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(context, _Injector);
-            typeof(IdlemayorContext).GetMethod("LoadGameData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(context, null);
-
-            // A new game, as GameSaveCommands.LoadGame creates one (the tutorial left out).
-            GameSaveUtils saveUtils = Get<GameSaveUtils>();
-            GameGrid grid = saveUtils.CreateEmptyGrid();
-            Get<GameWorldModel>().Init(grid);
-            saveUtils.InitGrid(grid);
-            saveUtils.InitBuildings(grid);
-            saveUtils.InitExperience();
-            saveUtils.InitHappiness();
-            saveUtils.InitRegion();
-            saveUtils.InitResearch();
-            saveUtils.InitResidency(grid);
-            saveUtils.InitSimulation();
-        }
-
-        private void Bind<T>() where T : new()
-        {
-            _Injector.AddBinding<T>().ToType<T>();
         }
 
         private T Get<T>()
         {
-            return _Injector.GetInstance<T>();
+            return _Game.Get<T>();
         }
 
         /// <summary>

@@ -67,9 +67,17 @@ while (true)
                 break;
             case "click":
                 string suffix = line.Substring(line.IndexOf("click") + 5).Trim();
+                // A trailing number picks the Nth of the buttons that share the path.
+                int nth = 1;
+                if (words.Length > 2 && int.TryParse(words[^1], out int number))
+                {
+                    nth = number;
+                    suffix = suffix.Substring(0, suffix.Length - words[^1].Length).TrimEnd();
+                }
                 Button button = Active().Where(gameObject => PathOf(gameObject).EndsWith(suffix))
                     .Select(gameObject => gameObject.GetComponent<Button>())
-                    .FirstOrDefault(candidate => candidate != null && candidate.enabled && candidate.interactable);
+                    .Where(candidate => candidate != null && candidate.enabled && candidate.interactable)
+                    .Skip(nth - 1).FirstOrDefault();
                 if (button != null)
                 {
                     button.onClick.Invoke();

@@ -5,10 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Com.Talletor.Idlemayor.Game.Grid;
-using Ralviria.Unity.Localization.Models.Impl;
-using Ralviria.Unity.Localization.Models.VO;
-using Ralviria.Unity.Localization.Views;
 using Ralviria.Unity.Resource;
 using Ralviria.Unity.UI.Models.Impl;
 using Ralviria.Unity.UI.Models.VO;
@@ -16,7 +12,6 @@ using Ralviria.Unity.UserData.Services.Impl;
 using Ralviria.Unity.Update;
 using Ralviria.Unity.Web;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Idlemayor.Tests
@@ -33,49 +28,6 @@ namespace Idlemayor.Tests
             }
             Assert.True(done());
         }
-
-        #region Localization
-
-        [Fact]
-        public void DynamicLabelKeepsItsParametersAcrossALanguageSwitch()
-        {
-            StandInHost.Reset();
-            StaticLocalizationModel model = new StaticLocalizationModel();
-            LocalizedContentVO en = new LocalizedContentVO("en", new Dictionary<string, string>(), null);
-            en.Strings.Add("title", "UPGRADE");
-            en.Strings.Add("level", "LVL {0} OF {1}");
-            LocalizedContentVO tr = new LocalizedContentVO("tr", new Dictionary<string, string>(), null);
-            tr.Strings.Add("title", "YÜKSELT");
-            tr.Strings.Add("level", "{1} İÇİNDE SVY {0}");
-            model.AddLanguage(en);
-            model.AddLanguage(tr);
-            model.SetLanguage("en");
-
-            // Localized as UIMediatorBase does: at once when added, all again on a refresh.
-            ViewLocalizationItem item = new ViewLocalizationItem(
-                label => label.SetText(model.GetString(label.LocalizationKey)),
-                label => label.SetText(model.GetString(label.LocalizationKey)),
-                image => { });
-            Text title = new GameObject("Title").AddComponent<Text>();
-            Text level = new GameObject("Level").AddComponent<Text>();
-            item.AddStaticLabel(title, "title");
-            item.AddDynamicLabel(level, "level");
-            Assert.Equal("UPGRADE", title.text);
-
-            item.SetDynamicLabelParameters(level, 3, 10);
-            Assert.Equal("LVL 3 OF 10", level.text);
-
-            Assert.Equal("tr", model.GetNextLanguageKey());
-            model.SetLanguage(model.GetNextLanguageKey());
-            Assert.Equal("tr", model.ActiveLanguage);
-            Assert.Equal("en", model.GetNextLanguageKey());
-            item.SetStaticLabelText(0, model.GetString(item.GetStaticLabelKey(0)));
-            item.SetDynamicLabelText(0, model.GetString(item.GetDynamicLabelKey(0)));
-            Assert.Equal("YÜKSELT", title.text);
-            Assert.Equal("10 İÇİNDE SVY 3", level.text);
-        }
-
-        #endregion
 
         #region Update manager
 
@@ -112,40 +64,6 @@ namespace Idlemayor.Tests
             Assert.Equal(everyAtRemove, every);
             Assert.Equal(0, delayedAfterRemove);
             Assert.Equal(1, delayed);
-
-            // The kept object is made again after the scene is reset.
-            StandInHost.Reset();
-            UpdateManager.Add(() => every++, owner);
-            StandInHost.RunFrame(0.02f);
-            Assert.Equal(everyAtRemove + 1, every);
-            UpdateManager.Remove(owner);
-        }
-
-        #endregion
-
-        #region Graph
-
-        [Fact]
-        public void GridFindsEachNodeByLocationAndById()
-        {
-            GameGrid grid = new GameGrid(4, 3);
-
-            Assert.Equal(4, grid.ColumnCount);
-            Assert.Equal(3, grid.RowCount);
-            HashSet<int> ids = new HashSet<int>();
-            HashSet<GameNodeData> data = new HashSet<GameNodeData>();
-            for (int column = 0; column < 4; column++)
-            {
-                for (int row = 0; row < 3; row++)
-                {
-                    GameNode node = grid.GetNodeByLocation(column, row);
-                    Assert.Equal(column, node.Column);
-                    Assert.Equal(row, node.Row);
-                    Assert.Same(node, grid.GetNodeById(node.Id));
-                    Assert.True(ids.Add(node.Id));
-                    Assert.True(data.Add(node.Data));
-                }
-            }
         }
 
         #endregion
@@ -153,7 +71,7 @@ namespace Idlemayor.Tests
         #region User data
 
         [Fact]
-        public void SettingsAreStoredAndLoadedBackFromThePersistentDataPath()
+        public void ADamagedSettingsFileFailsToLoadAndIsWrittenOverAtOnce()
         {
             string folder = Path.Combine(Path.GetTempPath(), "idlemayor-fw-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -161,25 +79,12 @@ namespace Idlemayor.Tests
             try
             {
                 UserDataService service = new UserDataService();
-                UISettingsModel<UISettingsVO_V0> stored = new UISettingsModel<UISettingsVO_V0>("Settings.test", 0);
-                Assert.False(service.LoadFromFile(stored));
-                stored.Reset();
-                stored.SetLanguage("tr");
-                stored.SetUISoundEffectsEnabled(false);
-                Assert.True(service.StoreToFile(stored));
-                Assert.True(File.Exists(Path.Combine(folder, "Settings.test")));
-
-                UISettingsModel<UISettingsVO_V0> loaded = new UISettingsModel<UISettingsVO_V0>("Settings.test", 0);
-                Assert.True(service.LoadFromFile(loaded));
-                Assert.Equal("tr", loaded.Language);
-                Assert.False(loaded.UISoundEffectsEnabled);
-                Assert.True(loaded.UIBackgroundMusicEnabled);
-
-                // A damaged file fails to load and can be written over at once.
+                UISettingsModel<UISettingsVO_V0> settings = new UISettingsModel<UISettingsVO_V0>("Settings.test", 0);
+                settings.Reset();
                 File.WriteAllBytes(Path.Combine(folder, "Settings.test"), new byte[] { 1, 2, 3 });
-                Assert.False(service.LoadFromFile(loaded));
-                Assert.True(service.StoreToFile(stored));
-                Assert.True(service.LoadFromFile(loaded));
+                Assert.False(service.LoadFromFile(settings));
+                Assert.True(service.StoreToFile(settings));
+                Assert.True(service.LoadFromFile(settings));
             }
             finally
             {

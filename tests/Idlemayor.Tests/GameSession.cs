@@ -177,5 +177,28 @@ namespace Idlemayor.Tests
             StandInHost.RunFrame(FRAME);
             Frames(30);
         }
+
+        private static Touch Finger(int id, float x, TouchPhase phase)
+        {
+            return new Touch { fingerId = id, position = new Vector2(x, 960), phase = phase };
+        }
+
+        /// <summary>
+        /// One finger dragged by dx from the centre, or (spread set) two fingers each moved
+        /// outward by spread, in ten steps, then lifted.
+        /// </summary>
+        public void Drag(float dx, float spread = 0)
+        {
+            for (int step = 0; step <= 11; step++)
+            {
+                TouchPhase phase = step == 0 ? TouchPhase.Began : step == 11 ? TouchPhase.Ended : TouchPhase.Moved;
+                float part = Math.Min(step, 10) / 10f;
+                StandInHost.SetTouches(spread == 0
+                    ? new[] { Finger(0, 540 + dx * part, phase) }
+                    : new[] { Finger(0, 440 - spread * part, phase), Finger(1, 640 + spread * part, phase) });
+                StandInHost.RunFrame(FRAME);
+            }
+            Frames(30);
+        }
     }
 }

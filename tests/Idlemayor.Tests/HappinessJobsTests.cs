@@ -66,11 +66,15 @@ namespace Idlemayor.Tests
             Assert.Single(game.Active("Problem(Clone)"));
             Assert.Equal(dropped + 10, happiness.Happiness, 6);
 
-            // Leaving mid-way cancels the cleaning and takes its overlay away; back, a new problem.
+            // Leaving mid-way cancels the cleaning and takes its overlay and its camera lock away;
+            // back, a new problem.
             StandInHost.SendApplicationPause(true);
             StandInHost.SendApplicationPause(false);
             game.Frames(30);
             Assert.Empty(game.Active("_Container/_ContinueButton"));
+            float cameraX = Camera.main.transform.position.x;
+            game.Drag(300);
+            Assert.NotEqual(cameraX, Camera.main.transform.position.x, 2);
             game.Click("OfflineEarnings_PopupView(Clone)/_RedeemButton");
             Assert.Equal("THERE ARE 1 PROBLEMS IN YOUR TOWN", game.Text("Problems_PopupView(Clone)/_TitleLabel"));
             game.Click("_ShowProblemsButton");

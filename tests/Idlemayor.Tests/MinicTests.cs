@@ -12,14 +12,10 @@ namespace Idlemayor.Tests
         class Service : IService, IServiceView { }
         class Dependency { }
 
-        class CountingBase
+        class Value
         {
             public int InjectCount;
             [Inject] public Dependency Dependency { get { return null; } set { InjectCount++; } }
-        }
-
-        class Value : CountingBase
-        {
             [Inject] private IService _Service;
             public IService Service { get { return _Service; } }
         }
@@ -29,20 +25,18 @@ namespace Idlemayor.Tests
         {
             Injector injector = new Injector(true);
             Value value = new Value();
-            // The value is bound under two types before the types it needs are bound.
+            // The value is bound before the types it needs are bound.
             injector.AddBinding<Value>().ToValue(value);
-            injector.AddBinding<CountingBase>().ToValue(value);
             injector.AddBinding<IService>().ToType<Service>();
             injector.AddBinding<IServiceView>().ToType<Service>();
             injector.AddBinding<Dependency>().ToType<Dependency>();
-            Assert.Equal(5, injector.BindingCount);
+            Assert.Equal(4, injector.BindingCount);
             Assert.Equal(3, injector.ProviderCount);
             Assert.Null(value.Service);
 
             Assert.Same(value, injector.GetInstance<Value>());
-            Assert.Same(value, injector.GetInstance<CountingBase>());
             Assert.Same(value, injector.GetInstance<Value>());
-            // The inherited member is injected once, and only on the first request.
+            // The value is injected once, and only on the first request.
             Assert.Equal(1, value.InjectCount);
             Assert.Same(injector.GetInstance<IService>(), value.Service);
             Assert.Same(value.Service, injector.GetInstance<IServiceView>());

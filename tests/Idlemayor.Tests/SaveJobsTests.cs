@@ -56,6 +56,8 @@ namespace Idlemayor.Tests
         {
             GameSession game = new GameSession();
             AudioSource audio = game.ContextObject.GetComponent<AudioSource>();
+            // Opened while the Intro waits on its first page, the settings leave the page waiting.
+            game.Until(() => game.Active("_ContinueButton").Any());
             game.Click("_SettingsButton");
             Assert.Equal("SETTINGS", game.Text("Settings_PopupView(Clone)/_Title"));
             Assert.Equal("_UISelectSound", audio.PlayedClips.Last().name);
@@ -67,6 +69,7 @@ namespace Idlemayor.Tests
             int played = audio.PlayedClips.Count;
             game.Click("_SettingsButton");
             Assert.Equal(played, audio.PlayedClips.Count);
+            Assert.Contains("Welcome to your city", game.Text("_TextContainer/_Text"));
 
             // No quit: the toggles were written when pressed.
             game = new GameSession(game.DataPath);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
@@ -14,29 +13,6 @@ namespace Idlemayor.Tests
     /// </summary>
     public class TutorialCameraJobsTests
     {
-        private static Touch Finger(int id, float x, TouchPhase phase)
-        {
-            return new Touch { fingerId = id, position = new Vector2(x, 960), phase = phase };
-        }
-
-        /// <summary>
-        /// One finger dragged by dx from the centre, or (spread set) two fingers each moved
-        /// outward by spread, in ten steps, then lifted.
-        /// </summary>
-        private static void Drag(GameSession game, float dx, float spread = 0)
-        {
-            for (int step = 0; step <= 11; step++)
-            {
-                TouchPhase phase = step == 0 ? TouchPhase.Began : step == 11 ? TouchPhase.Ended : TouchPhase.Moved;
-                float part = Math.Min(step, 10) / 10f;
-                StandInHost.SetTouches(spread == 0
-                    ? new[] { Finger(0, 540 + dx * part, phase) }
-                    : new[] { Finger(0, 440 - spread * part, phase), Finger(1, 640 + spread * part, phase) });
-                StandInHost.RunFrame(GameSession.FRAME);
-            }
-            game.Frames(30);
-        }
-
         private static void AssertTutorial(GameSession game, TutorialTypes tutorial, string text, bool masked, bool pointed)
         {
             Assert.Equal(tutorial, game.Get<TutorialModel>().ActiveTutorial);
@@ -68,7 +44,7 @@ namespace Idlemayor.Tests
             // Masked and pointed slot in the middle of a zoomed camera that a drag cannot move.
             AssertTutorial(game, TutorialTypes.Intro, "Service Slot", true, true);
             Vector3 focus = Camera.main.transform.position;
-            Drag(game, 300);
+            game.Drag(300);
             Assert.Equal(focus.x, Camera.main.transform.position.x, 2);
             Assert.Equal(4f, Camera.main.orthographicSize, 1);
             game.Tap(NodeAtCentre(game, "EmptyBuildingNode(Clone)"));
@@ -176,19 +152,19 @@ namespace Idlemayor.Tests
             Vector3 start = Camera.main.transform.position;
             float minSize = Camera.main.orthographicSize;
 
-            Drag(game, 300);
+            game.Drag(300);
             Assert.Equal(start.x - 300 * 2 * minSize / 1920, Camera.main.transform.position.x, 1);
-            Drag(game, -6000);
+            game.Drag(-6000);
             float limit = Camera.main.transform.position.x;
             Assert.True(limit < start.x + 6000 * 2 * minSize / 1920 - 5);
-            Drag(game, -300);
+            game.Drag(-300);
             Assert.Equal(limit, Camera.main.transform.position.x, 3);
 
-            Drag(game, 0, 200);
+            game.Drag(0, 200);
             Assert.Equal(minSize, Camera.main.orthographicSize, 3);
-            Drag(game, 0, -90);
+            game.Drag(0, -90);
             Assert.Equal(2 * minSize, Camera.main.orthographicSize, 1);
-            Drag(game, 0, -90);
+            game.Drag(0, -90);
             Assert.Equal(2 * minSize, Camera.main.orthographicSize, 1);
 
             GameObject cityHall = NodeAtCentre(game, "CityHall(Clone)");

@@ -30,10 +30,10 @@ namespace Minic.DI.Reflection
 
         private void AddFields( Type reflectedType )
         {
-            // Includes non-public instance members, declared by this type only. Private members
-            // declared in a base type are not returned for the derived type, which is why the base
-            // types are walked separately.
-            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Field, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, null);
+            // Includes non-public instance members. Private members declared in a base type are
+            // not returned for the derived type, which is why the base types are walked
+            // separately.
+            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Field, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, null);
 
             foreach (var member in members)
             {
@@ -55,7 +55,7 @@ namespace Minic.DI.Reflection
 
         private void AddProperties( Type reflectedType )
         {
-            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Property, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, null);
+            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Property, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, null);
 
             foreach (var member in members)
             {

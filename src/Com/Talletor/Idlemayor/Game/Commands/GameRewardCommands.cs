@@ -55,7 +55,7 @@ namespace Com.Talletor.Idlemayor.Game.Commands
 
             protected override void ExecuteMethod(int newLevel)
             {
-                // The money gift is looked up for the level just reached.
+                // The gold reward is looked up for the level just reached.
                 double goldReward = _RewardUtils.GetLevelUp(newLevel);
                 _SimulationModel.CollectLevelupReward(goldReward);
             }

@@ -152,6 +152,8 @@ namespace Com.Talletor.Idlemayor.Game.Views
             DOTween.Kill(TWEEN_ID);
             _CarController.RemoveCars();
             ClearGrid();
+            _CameraControlLock = false;
+            _WorldInteractionLock = false;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Ralviria.Unity.UserData.Models.Impl
         
         #region Methods
         
-        public void AddUpgrader(Type type, uint version, UpgradeUserDataDelegate upgrader)
+        public void AddUpgrader(Type type, int version, UpgradeUserDataDelegate upgrader)
         {
             List<UpgradeUserDataDelegate> upgraders;
             

@@ -29,7 +29,8 @@ namespace Com.Talletor.Idlemayor.UI.Experience.Views
         {
             _ViewLocalizedItem.AddStaticLabel(_TitleLabel, "leveluppopup_title");
             _ViewLocalizedItem.AddStaticLabel(_InfoLabel, "leveluppopup_info");
-            _ViewLocalizedItem.AddStaticLabel(_LevelUpButtonLabel, "leveluppopup_buttonlabel");
+            // The button reuses the donation popup's button label key.
+            _ViewLocalizedItem.AddStaticLabel(_LevelUpButtonLabel, "donationpopup_buttonlabel");
 
             _LevelUpButton.onClick.AddListener(onLevelUpButtonClickListener);
         }

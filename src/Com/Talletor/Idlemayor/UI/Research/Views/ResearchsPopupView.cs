@@ -13,7 +13,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 	/// <summary>
 	/// List view of researches; the item ids are the numeric values of GameResearchTypes.
 	/// </summary>
-	public partial class ResearchsPopupView : UIPopupViewBase 
+	public class ResearchsPopupView : UIPopupViewBase 
 	{
 		[SerializeField] private Text _Title;
 		[SerializeField] private Button _CloseButton;

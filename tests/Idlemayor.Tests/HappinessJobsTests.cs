@@ -72,9 +72,12 @@ namespace Idlemayor.Tests
             StandInHost.SendApplicationPause(false);
             game.Frames(30);
             Assert.Empty(game.Active("_Container/_ContinueButton"));
+            // The world drags again, one way or back, as the camera may stand at a limit.
             float cameraX = Camera.main.transform.position.x;
             game.Drag(300);
-            Assert.NotEqual(cameraX, Camera.main.transform.position.x, 2);
+            float draggedX = Camera.main.transform.position.x;
+            game.Drag(-300);
+            Assert.True(draggedX < cameraX - 0.1f || Camera.main.transform.position.x > draggedX + 0.1f);
             game.Click("OfflineEarnings_PopupView(Clone)/_RedeemButton");
             Assert.Equal("THERE ARE 1 PROBLEMS IN YOUR TOWN", game.Text("Problems_PopupView(Clone)/_TitleLabel"));
             game.Click("_ShowProblemsButton");

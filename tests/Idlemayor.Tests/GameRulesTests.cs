@@ -5,6 +5,8 @@ using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Models.VO;
 using Com.Talletor.Idlemayor.Game.Signals;
 using Com.Talletor.Idlemayor.Game.Utilities;
+using Com.Talletor.Idlemayor.Main.VM.Data;
+using Com.Talletor.Idlemayor.Main.VM.Utilities;
 using Xunit;
 
 namespace Idlemayor.Tests
@@ -199,6 +201,23 @@ namespace Idlemayor.Tests
             {
                 Assert.Equal(block.Data.IsUnlocked ? 4 : 0, block.Data.HouseCount);
             }
+        }
+
+        [Fact]
+        public void CancelDropsTheDelayOfItsOwnExecuterOnly()
+        {
+            VMProgramData program = new VMProgramBuilder().Delay(0.1f).CreateProgram();
+            bool cancelledCompleted = false, keptCompleted = false;
+            VMProgramExecuter executer = Get<VMProgramExecuter>();
+            VMStateData cancelled = new VMStateData();
+            executer.Start(program, cancelled, () => cancelledCompleted = true);
+            VMProgramExecuter other = new VMProgramExecuter();
+            other.Start(program, new VMStateData(), () => keptCompleted = true);
+
+            executer.Cancel(cancelled);
+            _Game.Wait(0.3);
+            Assert.False(cancelledCompleted);
+            Assert.True(keptCompleted);
         }
     }
 }

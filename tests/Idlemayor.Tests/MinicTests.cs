@@ -12,10 +12,14 @@ namespace Idlemayor.Tests
         class Service : IService, IServiceView { }
         class Dependency { }
 
-        class Value
+        class ValueBase
         {
             public int InjectCount;
-            [Inject] public Dependency Dependency { get { return null; } set { InjectCount++; } }
+            [Inject] protected Dependency Dependency { get { return null; } set { InjectCount++; } }
+        }
+
+        class Value : ValueBase
+        {
             [Inject] private IService _Service;
             public IService Service { get { return _Service; } }
         }
@@ -36,7 +40,7 @@ namespace Idlemayor.Tests
 
             Assert.Same(value, injector.GetInstance<Value>());
             Assert.Same(value, injector.GetInstance<Value>());
-            // The value is injected once, and only on the first request.
+            // The value, with its inherited member, is injected once, and only on the first request.
             Assert.Equal(1, value.InjectCount);
             Assert.Same(injector.GetInstance<IService>(), value.Service);
             Assert.Same(value.Service, injector.GetInstance<IServiceView>());

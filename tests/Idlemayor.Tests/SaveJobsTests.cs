@@ -7,6 +7,7 @@ using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
 using Ralviria.Unity.UI.Models.Impl;
 using Ralviria.Unity.UI.Models.VO;
+using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UserData.Models.Impl;
 using Ralviria.Unity.UserData.Models.VO;
 using Ralviria.Unity.UserData.Services.Api;
@@ -68,8 +69,15 @@ namespace Idlemayor.Tests
             game.Click("Settings_PopupView(Clone)/_CloseButton");
             int played = audio.PlayedClips.Count;
             game.Click("_SettingsButton");
+            game.Get<IUISoundService>().PlayEffectOnObject("UISelect_SoundFX", game.ContextObject);
             Assert.Equal(played, audio.PlayedClips.Count);
             Assert.Contains("Welcome to your city", game.Text("_TextContainer/_Text"));
+            // A pause destroys the open popup, and its blocker does not stay after the resume.
+            StandInHost.SendApplicationPause(true);
+            game.Frames(30);
+            StandInHost.SendApplicationPause(false);
+            game.Frames(30);
+            Assert.Empty(game.Active("PopupBlocker"));
 
             // No quit: the toggles were written when pressed.
             game = new GameSession(game.DataPath);

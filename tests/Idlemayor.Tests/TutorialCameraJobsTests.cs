@@ -1,7 +1,10 @@
 using System.Linq;
+using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
+using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
+using Com.Talletor.Idlemayor.UI.Tutorial.Utilities;
 using UnityEngine;
 using Xunit;
 
@@ -144,6 +147,22 @@ namespace Idlemayor.Tests
         }
 
         [Fact]
+        public void APassOverTheQueueChecksTheTutorialAfterASkippedOne()
+        {
+            GameSession game = new GameSession();
+            game.PlayIntro();
+            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
+            TutorialModel tutorials = game.Get<TutorialModel>();
+            // A running policy skips Research; TownLevel, behind it, may start.
+            game.Get<GameResearchModel>().UpgradeResearch(GameResearchTypes.ProfessionalBookkeeping);
+            tutorials.AddPostpone(TutorialTypes.Research);
+            tutorials.AddPostpone(TutorialTypes.TownLevel);
+            game.Get<TutorialUtils>().LateStartPostponedTutorials();
+            Assert.True(tutorials.GetIsTutorialCompleted(TutorialTypes.Research));
+            Assert.Equal(TutorialTypes.TownLevel, tutorials.ActiveTutorial);
+        }
+
+        [Fact]
         public void DragMovesAndPinchZoomsWithinTheLimitsAndASelectionIsFocusedUntilUnselected()
         {
             GameSession game = new GameSession();
@@ -157,6 +176,8 @@ namespace Idlemayor.Tests
             game.Drag(-6000);
             float limit = Camera.main.transform.position.x;
             Assert.True(limit < start.x + 6000 * 2 * minSize / 1920 - 5);
+            // At the limit the view's right edge meets the world's.
+            Assert.Equal(GameWorldUtils.GetGridWorldSize(12, 12, 3).xMax, limit + minSize * Camera.main.aspect, 1);
             game.Drag(-300);
             Assert.Equal(limit, Camera.main.transform.position.x, 3);
 

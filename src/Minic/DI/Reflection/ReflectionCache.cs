@@ -30,10 +30,9 @@ namespace Minic.DI.Reflection
 
         private void AddFields( Type reflectedType )
         {
-            // Includes non-public instance members. Private members declared in a base type are
-            // not returned for the derived type, which is why the base types are walked
-            // separately.
-            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Field, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, null);
+            // Includes non-public instance members declared by this type only; each base type is
+            // walked separately, so an inherited member is found once, from the type declaring it.
+            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Field, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, null);
 
             foreach (var member in members)
             {
@@ -55,7 +54,7 @@ namespace Minic.DI.Reflection
 
         private void AddProperties( Type reflectedType )
         {
-            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Property, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, null);
+            MemberInfo [] members = reflectedType.FindMembers(MemberTypes.Property, BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, null);
 
             foreach (var member in members)
             {

@@ -204,15 +204,20 @@ namespace Ralviria.Unity.UI.Commands
             private IUISystemModel _UISystemModel;
             [Inject]
             private UISystemUtils _UISystemUtils;
+            [Inject]
+            private IUISceneObjectsModel _UISceneModel;
 
             protected override void ExecuteMethod()
             {
                 // Does nothing when no popup is active. The queue is cleared after the active
-                // popup is destroyed, and it is only touched here while a popup is active.
+                // popup is destroyed, and it is only touched here while a popup is active. The
+                // blockers come down as when the last popup hides.
                 if (_UISystemModel.ActivePopupInstance != null)
                 {
                     _UISystemUtils.DestroyPopup();
                     _UISystemModel.ClearPopupsQueue();
+                    _UISceneModel.PopupBlocker.Hide();
+                    _UISceneModel.PointerInputBlocker.SetActive(false);
                 }
             }
         }

@@ -108,8 +108,11 @@ namespace Ralviria.Unity.UI.Utilities
         /// <param name="popupName">The popup name to create a popup instance for.</param>
         public void CreatePopup(string popupName)
         {
-            // No popup that is already showing is destroyed here. The model is simply pointed at
-            // the new instance.
+            // A popup that is already showing is destroyed first, so the new one replaces it.
+            if (_SystemModel.ActivePopupInstance != null)
+            {
+                DestroyPopup();
+            }
             GameObject prefab = _ResourceModel.GetPopupPrefab(popupName);
             GameObject parent = _SceneModel.PopupContainer;
             GameObject instance = GameObject.Instantiate(prefab, parent.transform);

@@ -52,7 +52,7 @@ namespace Ralviria.Unity.UI.Views
             // Killing without completing stops a running hide fade before its onComplete can
             // deactivate the object again.
             DOTween.Kill(_Background, false);
-            _Background.DOFade(_BackgroundTargetAlpha, _FadeDuration);
+            _Background.DOFade(_BackgroundTargetAlpha, _Fade ? _FadeDuration : 0.0f);
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace Ralviria.Unity.UI.Views
             DOTween.Kill(_Background, false);
             // The object stays active and keeps blocking raycasts until the fade ends. A Show
             // during the fade kills this tween, so OnHideComplete never runs.
-            _Background.DOFade(0.0f, _FadeDuration).onComplete = OnHideComplete;
+            _Background.DOFade(0.0f, _Fade ? _FadeDuration : 0.0f).onComplete = OnHideComplete;
         }
 
         /// <summary>

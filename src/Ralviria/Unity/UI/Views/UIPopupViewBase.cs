@@ -23,7 +23,7 @@ namespace Ralviria.Unity.UI.Views
         /// </summary>
         public void ShowPopup(Action onShowComplete)
         {
-            // Only the primary view animates. For any other view, onShowComplete is never called.
+            // Only the primary view animates. Any other view completes at once.
             if (_IsPrimary)
             {
                 RectTransform transf = (RectTransform)this.transform;
@@ -37,6 +37,10 @@ namespace Ralviria.Unity.UI.Views
                 {
                     onShowComplete();
                 };
+            }
+            else
+            {
+                onShowComplete();
             }
         }
 
@@ -58,6 +62,10 @@ namespace Ralviria.Unity.UI.Views
                 {
                     onHideComplete();
                 };
+            }
+            else
+            {
+                onHideComplete();
             }
         }
     }

@@ -86,8 +86,8 @@ namespace Com.Talletor.Idlemayor.Game.Views
 			Camera.main.orthographicSize = currentSize;
 
             // SET CAMERA POSITION AND CLAMP TO LIMITS
-            float viewheight = Camera.main.orthographicSize * 0.5f;
-            float viewwidth = Camera.main.orthographicSize * 0.5f * Camera.main.aspect;
+            float viewheight = Camera.main.orthographicSize;
+            float viewwidth = Camera.main.orthographicSize * Camera.main.aspect;
 			Vector3 currentPosition = Camera.main.transform.position;
 			currentPosition += (_CameraTargetPosition - currentPosition) * _CameraPositionFollow;
 			// If the limits are narrower than the margin, Clamp returns the upper bound.

@@ -496,7 +496,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
                             _View.UnlockEmptyBuildingNode(column, row);
 
                         // Residential Block Node
-                        } else if (node.Data.Tier == tier) {
+                        } else if (nodeType == NodeTypes.ResidentBlock) {
                             _View.UnlockResidentBlockNode(column, row);
                         }
                     }

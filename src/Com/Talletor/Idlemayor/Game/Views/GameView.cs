@@ -765,10 +765,16 @@ namespace Com.Talletor.Idlemayor.Game.Views
 
         /// <summary>
         /// When one pointer of a pinch lifts, the remaining one's start is reset to where it is
-        /// now, so the drag carries on from that point without the camera jumping.
+        /// now, so the drag carries on from that point without the camera jumping. A finger that
+        /// was never tracked, such as one refused over UI, is ignored.
         /// </summary>
         private void RemovePointerInput(int id)
         {
+            if (_PointerInputs[0].Id != id && _PointerInputs[1].Id != id)
+            {
+                return;
+            }
+
             if (_PointerInputs[0].Id == id)
             {
                 _PointerInputs[0].Id = INVALID_POINTER_ID;

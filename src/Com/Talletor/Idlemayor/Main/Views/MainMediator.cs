@@ -75,6 +75,8 @@ namespace Com.Talletor.Idlemayor.Main.Views
 
 		public override void OnRemove()
 		{
+            _GameLoadedSignal.RemoveListener( OnGameLoaded );
+            _GameUnloadedSignal.RemoveListener( OnGameUnloaded );
         }
 
         private void OnGameLoaded()

@@ -31,17 +31,20 @@ namespace Ralviria.Unity.UI.Services.Impl
         }
 
         /// <summary>
-        /// Ignores the effects setting and plays anyway. If the target has no AudioSource, one is
-        /// added and kept.
+        /// Plays only while effects are enabled, as PlayEffect does. If the target has no
+        /// AudioSource, one is added and kept.
         /// </summary>
         public void PlayEffectOnObject(string name, GameObject target)
         {
-            var audioSource = target.GetComponent<AudioSource>();
-            if (audioSource == null)
+            if (_SettingsModel.UISoundEffectsEnabled)
             {
-                audioSource = target.AddComponent<AudioSource>();
+                var audioSource = target.GetComponent<AudioSource>();
+                if (audioSource == null)
+                {
+                    audioSource = target.AddComponent<AudioSource>();
+                }
+                audioSource.PlayOneShot(_ResourceModel.GetUISoundEffect(name));
             }
-            audioSource.PlayOneShot(_ResourceModel.GetUISoundEffect(name));
         }
 
         public float GetEffectLength(string name)

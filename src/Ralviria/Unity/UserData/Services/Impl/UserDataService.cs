@@ -55,7 +55,7 @@ namespace Ralviria.Unity.UserData.Services.Impl
         {
             string path = Application.persistentDataPath + Path.DirectorySeparatorChar + model.Filename;
             
-            FileStream file = File.Create(path);
+            using FileStream file = File.Create(path);
             BinaryFormatter formatter = new BinaryFormatter();
             
             formatter.Serialize(file, model.GetData());

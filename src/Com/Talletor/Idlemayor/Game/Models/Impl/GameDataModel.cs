@@ -29,8 +29,8 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 		}
 
 		// **** PROPERTIES **** //
-		public int RegionColumns { get { return _RegionTiers.GetLength(1); } }
-		public int RegionRows { get { return _RegionTiers.GetLength(0); } }
+		public int RegionColumns { get { return _RegionTiers.GetLength(0); } }
+		public int RegionRows { get { return _RegionTiers.GetLength(1); } }
 		public int RegionTierCount { get { return _RegionTierPrice.Length; } }
 		/// <summary>
 		/// One less than the table length, e.g. a table of 11 entries reports 10.

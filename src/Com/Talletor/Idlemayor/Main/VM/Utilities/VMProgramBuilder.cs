@@ -33,9 +33,9 @@ namespace Com.Talletor.Idlemayor.Main.VM.Utilities
 
         public VMProgramData CreateProgram()
         {
-            // The label dictionary is handed over directly, so opcodes added after this call
-            // change the labels of programs already created.
-            return new VMProgramData( _Opcodes.ToArray(), _LabelIndexes );
+            // The label dictionary is copied, so labels added after this call leave programs
+            // already created unchanged.
+            return new VMProgramData( _Opcodes.ToArray(), new Dictionary<string, int>( _LabelIndexes ) );
         }
     }
 }

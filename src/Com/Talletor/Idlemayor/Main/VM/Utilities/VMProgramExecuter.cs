@@ -18,9 +18,9 @@ namespace Com.Talletor.Idlemayor.Main.VM.Utilities
         public delegate bool HandleOpcode( VMOpcodeData opcode );
         private Dictionary<VMOpcodeCategoryTypes, HandleOpcode> _OpcodeHandlers;
         /// <summary>
-        /// Static, so every executer shares this one owner key, and each new executer replaces it.
+        /// Each executer has its own owner key, so Cancel removes only this executer's delays.
         /// </summary>
-        private static object _DelayMethodOwner;
+        private object _DelayMethodOwner;
 
         public VMProgramExecuter()
         {

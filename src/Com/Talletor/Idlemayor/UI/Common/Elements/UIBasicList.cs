@@ -130,6 +130,7 @@ namespace Com.Talletor.Idlemayor.UI.Common.Elements
 
             _RowWidth = 0;
             _RowHeight = 0;
+            _RowItemCount = 0;
             _List.content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, _PreviousContentHeight);
         }
 

@@ -45,9 +45,9 @@ namespace Com.Talletor.Idlemayor.UI.Common.Utilities
             // Phase advances 10 cycles per second by default, 3600 degrees, taken from frame time
             // rather than elapsed time.
             _CurrentRotation += _CyclePerSecond * Time.deltaTime * 360;
-            // Maps sine output from -1..1 to -3m..m; with m = 2 the offset swings between -6 and
-            // 2, so the object does not sit centred on its start position.
-            float movement = Mathf.Sin((float)(Mathf.Deg2Rad * _CurrentRotation)) * (2f * _Movement) - _Movement;
+            // Maps sine output from -1..1 to -m..m, so the object shakes around its start
+            // position.
+            float movement = Mathf.Sin((float)(Mathf.Deg2Rad * _CurrentRotation)) * _Movement;
             
             Target.transform.localPosition = new Vector3(_InitialX + movement, Target.transform.localPosition.y, Target.transform.localPosition.z);
         }

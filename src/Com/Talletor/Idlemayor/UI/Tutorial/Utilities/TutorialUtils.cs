@@ -123,8 +123,8 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
             TutorialTypes tutorial = TutorialTypes.None;
             TutorialDataVO tutorialDataVO = null;
 
-            // Entries are removed during this loop while the index keeps advancing, so the entry
-            // after a removed one is not checked in the same pass.
+            // Entries are removed during this loop; the index steps back with each removal, so the
+            // entry after a removed one is still checked in the same pass.
             for (int tutorialIndex = 0; tutorialIndex < _TutorialModel.PostponedCount; tutorialIndex++)
             {
                 tutorial = _TutorialModel.GetPostponed(tutorialIndex);
@@ -134,6 +134,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                 {
                     _InfoLogger.Log("Tutorial skipped:" + tutorial);
                     _TutorialModel.RemovePostponed(tutorial);
+                    tutorialIndex--;
                     _TutorialModel.SetTutorialAsCompleted(tutorial);
                     _TutorialVMCompletedSignal.Dispatch(tutorial);
                 }
@@ -141,6 +142,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                 {
                     _InfoLogger.Log("Tutorial started from queued:" + tutorial);
                     _TutorialModel.RemovePostponed(tutorial);
+                    tutorialIndex--;
                     // Unlike StartTutorial, no save is dispatched here, and several queued
                     // tutorials can be started in the same pass.
                     _TutorialModel.Start(tutorial);

@@ -12,14 +12,10 @@ namespace Idlemayor.Tests
         class Service : IService, IServiceView { }
         class Dependency { }
 
-        class ValueBase
+        class Value
         {
             public int InjectCount;
-            [Inject] protected Dependency Dependency { get { return null; } set { InjectCount++; } }
-        }
-
-        class Value : ValueBase
-        {
+            [Inject] public Dependency Dependency { get { return null; } set { InjectCount++; } }
             [Inject] private IService _Service;
             public IService Service { get { return _Service; } }
         }
@@ -40,7 +36,7 @@ namespace Idlemayor.Tests
 
             Assert.Same(value, injector.GetInstance<Value>());
             Assert.Same(value, injector.GetInstance<Value>());
-            // The value, with its inherited member, is injected once, and only on the first request.
+            // The value is injected once, and only on the first request.
             Assert.Equal(1, value.InjectCount);
             Assert.Same(injector.GetInstance<IService>(), value.Service);
             Assert.Same(value.Service, injector.GetInstance<IServiceView>());

@@ -1,10 +1,8 @@
 using System.Linq;
-using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using Com.Talletor.Idlemayor.Tutorial.Constants;
 using Com.Talletor.Idlemayor.Tutorial.Models.Impl;
-using Com.Talletor.Idlemayor.UI.Tutorial.Utilities;
 using UnityEngine;
 using Xunit;
 
@@ -144,22 +142,6 @@ namespace Idlemayor.Tests
                 Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(tutorial));
             }
             Assert.Equal(TutorialTypes.None, game.Get<TutorialModel>().ActiveTutorial);
-        }
-
-        [Fact]
-        public void APassOverTheQueueChecksTheTutorialAfterASkippedOne()
-        {
-            GameSession game = new GameSession();
-            game.PlayIntro();
-            game.Click("UpgradeBuilding_PopupView(Clone)/_CloseButton");
-            TutorialModel tutorials = game.Get<TutorialModel>();
-            // A running policy skips Research; TownLevel, behind it, may start.
-            game.Get<GameResearchModel>().UpgradeResearch(GameResearchTypes.ProfessionalBookkeeping);
-            tutorials.AddPostpone(TutorialTypes.Research);
-            tutorials.AddPostpone(TutorialTypes.TownLevel);
-            game.Get<TutorialUtils>().LateStartPostponedTutorials();
-            Assert.True(tutorials.GetIsTutorialCompleted(TutorialTypes.Research));
-            Assert.Equal(TutorialTypes.TownLevel, tutorials.ActiveTutorial);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace Minic.DI.Provider
         }
 
         /// <inheritdoc />
-        public void GetInstance(out object value, out bool isNew)
+        public void GetInstance(out object instance, out bool isNew)
         {
             // T is created on the first request, and the same object is returned afterwards. isNew
             // is true only for the call that created it, so one-time setup such as the
@@ -37,7 +37,7 @@ namespace Minic.DI.Provider
             {
                 isNew = false;
             }
-            value = _Instance;
+            instance = _Instance;
         }
     }
 }

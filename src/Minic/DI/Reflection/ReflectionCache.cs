@@ -36,10 +36,10 @@ namespace Minic.DI.Reflection
 
             foreach (var member in members)
             {
-                var hasAttribute = (object[])member.GetCustomAttributes(typeof(InjectAttribute), true);
+                var attributes = member.GetCustomAttributes(typeof(InjectAttribute), true);
 
                 // Skips a member that is already in the list, so it is not injected twice.
-                if (hasAttribute.Length > 0 && Fields.Contains((FieldInfo)member) == false)
+                if (attributes.Length > 0 && Fields.Contains((FieldInfo)member) == false)
                 {
                     Fields.AddLast((FieldInfo)member);
                 }
@@ -58,9 +58,9 @@ namespace Minic.DI.Reflection
 
             foreach (var member in members)
             {
-                var hasAttribute = (object[])member.GetCustomAttributes(typeof(InjectAttribute), true);
+                var attributes = member.GetCustomAttributes(typeof(InjectAttribute), true);
 
-                if (hasAttribute.Length > 0 && Properties.Contains((PropertyInfo)member) == false)
+                if (attributes.Length > 0 && Properties.Contains((PropertyInfo)member) == false)
                 {
                     Properties.AddLast((PropertyInfo)member);
                 }

@@ -33,7 +33,7 @@ namespace Ralviria.Unity.UI.Views
         /// <param name="isPrimary">True if the view is actually the view expected as the primary view.</param>
         protected void PreViewInitialize(UIViewBase viewBase, bool isPrimary = true)
         {
-            // Must run before PostViewInitalize and UpdateViewLocalization, which read _ViewBase.
+            // Must run before PostViewInitialize and UpdateViewLocalization, which read _ViewBase.
             _ViewBase = viewBase;
             _IsPrimary = isPrimary;
 
@@ -46,7 +46,7 @@ namespace Ralviria.Unity.UI.Views
         /// Do the needed updates after the view is initialized.
         /// This will typically be all the populate methods.
         /// </summary>
-        protected void PostViewInitalize()
+        protected void PostViewInitialize()
         {
             UpdateViewLocalization();
         }
@@ -54,7 +54,7 @@ namespace Ralviria.Unity.UI.Views
         /// <summary>
         /// Cleanup any running process in the view.
         /// </summary>
-        protected void PostViewUninitalize()
+        protected void PostViewUninitialize()
         {
             // Both cancel by requester this, the same value passed to LoadWebTexture. Pending
             // loads then do not call back into views that are gone.
@@ -91,7 +91,7 @@ namespace Ralviria.Unity.UI.Views
             if (sprite == null)
             {
                 imageItem.ImageLoading();
-                // The requester this lets PostViewUninitalize cancel these callbacks. On success
+                // The requester this lets PostViewUninitialize cancel these callbacks. On success
                 // the sprite is fetched from the resource cache by the returned url.
                 WebResourceState state = ResourceManager.LoadWebTexture(imageUrl, true, autoRetry, (url, texture) =>
                 {

@@ -65,7 +65,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
             _View.Initialize(OnCloseButtonClick, OnItemSelected);
             #endregion
 
-            PostViewInitalize();
+            PostViewInitialize();
 
             // Lists every building type not yet placed whose prerequisites are built, in enum
             // order, so the list position matches enum order.

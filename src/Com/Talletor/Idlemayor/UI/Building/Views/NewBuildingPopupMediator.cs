@@ -77,10 +77,10 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
         public override void OnRegister()
         {
             PreViewInitialize(_View, true);
-            // The view must be initialized before PostViewInitalize and before the first
+            // The view must be initialized before PostViewInitialize and before the first
             // UpdateView, since Setup relies on the enabled colours captured in Initialize.
             _View.Initialize(OnCloseButtonClick, OnBuildButtonListener);
-            PostViewInitalize();
+            PostViewInitialize();
 
             // Affordability depends on current money, so the popup is refreshed on every earning
             // to enable the build button once the player can pay.

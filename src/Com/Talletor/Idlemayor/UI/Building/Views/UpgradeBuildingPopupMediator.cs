@@ -92,7 +92,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
         {
             PreViewInitialize(_View, true);
             _View.Initialize(OnCloseButtonClick, OnUpgradeButtonListener);
-            PostViewInitalize();
+            PostViewInitialize();
 
             AddSignalListeners();
 

@@ -34,7 +34,7 @@ namespace Com.Talletor.Idlemayor.UI.Donation.Views
         {
             PreViewInitialize(_View, true);
             _View.Initialize(OnRedeemButtonClick);
-            PostViewInitalize();
+            PostViewInitialize();
 
             // Reads the donation chosen in GameViewModel; the popup expects a selection to have
             // been made before it opens.

@@ -33,7 +33,7 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
         {
             PreViewInitialize(_View, true);
             _View.Initialize();
-            PostViewInitalize();
+            PostViewInitialize();
             
             AddSignalListeners();
         }
@@ -42,7 +42,7 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
         {
             RemoveSignalListeners();
             _View.Uninitialize();
-            PostViewUninitalize();
+            PostViewUninitialize();
         }
 
         private void AddSignalListeners()

@@ -35,7 +35,7 @@ namespace Com.Talletor.Idlemayor.UI.Experience.Views
         {
             PreViewInitialize(_View, true);
             _View.Initialize(OnRedeemButtonClick);
-            PostViewInitalize();
+            PostViewInitialize();
 
             // The popup shows the level to be reached, one above the current level, with the
             // reward worked out for that new level.

@@ -138,7 +138,7 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
             // added, so a signal arriving during registration finds the view ready.
             PreViewInitialize(_View, true);
             _View.Initialize(OnLevelUpReadyButtonClick, OnSettingsButtonClick, OnResearchsButtonListener);
-            PostViewInitalize();
+            PostViewInitialize();
 
             // Every listener added here has a matching removal in OnRemove; add and remove them in
             // pairs, or a removed mediator keeps receiving signals.
@@ -204,7 +204,7 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
             // The view is uninitialized only after all listeners are gone, so no handler can reach
             // a torn-down view.
             _View.Uninitialize();
-            PostViewUninitalize();
+            PostViewUninitialize();
 		}
 
         #endregion

@@ -52,7 +52,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
             _View.Initialize(OnClearButton);
 
-            PostViewInitalize();
+            PostViewInitialize();
 
              _UIOpcodeSignals.AddListener(OnUIOpcode);
             _GameUnloadedSignal.AddListener(OnGameUnloaded);
@@ -68,7 +68,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
             _View.Uninitialize();
 
-            PostViewUninitalize();
+            PostViewUninitialize();
         }
 
         #endregion

@@ -41,7 +41,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views
         {
             PreViewInitialize(_View);
             _View.Initialize(OnShowProblemsButtonClick);
-            PostViewInitalize();
+            PostViewInitialize();
             // Happiness is treated as a 0 to 100 value: 75 becomes a bar rate of 0.75, while the
             // label gets the raw value formatted as a percentage.
             _View.Setup((float)(_HappinessModel.Happiness / 100d), _StringUtils.GetPercentageString(_HappinessModel.Happiness), _HappinessModel.TotalProblemCount);

@@ -53,7 +53,7 @@ namespace Com.Talletor.Idlemayor.UI.Region.Views
 		{
 			PreViewInitialize(_View);
 			_View.Initialize(OnCloseButtonClick, OnPurchaseButtonClick);
-            PostViewInitalize();
+            PostViewInitialize();
 			
 			var tier = _RegionModel.SelectedRegionTier;
 			// The price is computed for the tier selected in the region model, which must be set

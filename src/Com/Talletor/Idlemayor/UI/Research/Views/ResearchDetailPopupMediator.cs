@@ -65,7 +65,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 		{
 			PreViewInitialize(_View);
 			_View.Initialize(OnCloseButtonClick, OnUnlockButtonClick);
-			PostViewInitalize();
+			PostViewInitialize();
 			
             var research = _UIModel.SelectedResearch;
 

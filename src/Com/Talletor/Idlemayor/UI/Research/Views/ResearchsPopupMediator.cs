@@ -49,7 +49,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 		{
 			PreViewInitialize(_View);
 			_View.Initialize(OnCloseButtonClick, OnItemSelected);
-            PostViewInitalize();
+            PostViewInitialize();
 
             // One row per research in game data, in the enumerator's order.
             var enumerator = _GameDataModel.GetResearchEnumerator();

@@ -30,7 +30,7 @@ namespace Com.Talletor.Idlemayor.UI.Settings.Views
 				OnMoneyCheatButtonClick,
 				OnGoldCheatButtonClick);
 			
-			PostViewInitalize();
+			PostViewInitialize();
 
 			// Toggles are set after Initialize because Initialize always resets them to off.
 			_View.Setup(_SettingsModel.UIBackgroundMusicEnabled, _SettingsModel.UISoundEffectsEnabled);

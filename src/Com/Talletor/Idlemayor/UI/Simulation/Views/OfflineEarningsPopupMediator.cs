@@ -22,7 +22,7 @@ namespace Com.Talletor.Idlemayor.UI.Simulation.Views
 			
 			_View.Initialize(OnRedeemButtonClick);
 			
-			PostViewInitalize();
+			PostViewInitialize();
 
 			// Values are formatted once at open; the popup does not refresh if the model changes
 			// while it is shown.

@@ -29,7 +29,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 			
 			_View.Initialize(OnContinueButton);
 			
-			PostViewInitalize();
+			PostViewInitialize();
 
 			// Listeners are removed in OnRemove, matching these three additions, so a removed
 			// overlay gets no more opcodes.
@@ -47,7 +47,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 			// torn-down view.
 			_View.Uninitialize();
 
-			PostViewUninitalize();
+			PostViewUninitialize();
 		}
 
 		void OnContinueButton()

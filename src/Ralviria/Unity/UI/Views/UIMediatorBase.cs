@@ -73,7 +73,7 @@ namespace Ralviria.Unity.UI.Views
             for (int c = 0; c < count; c++)
             {
                 IViewLocalizationItem item = _ViewBase.GetLocalizedItem(c);
-                UpdateLocalizatedItem(item);
+                UpdateLocalizedItem(item);
             }
         }
 
@@ -120,7 +120,7 @@ namespace Ralviria.Unity.UI.Views
         /// <param name="item">The item that has been added to the view.</param>
         private void OnLocalizedItemAdded(IViewLocalizationItem item)
         {
-            UpdateLocalizatedItem(item);
+            UpdateLocalizedItem(item);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Ralviria.Unity.UI.Views
         /// Update all the labels of the element with the localized strings, images and sounds.
         /// </summary>
         /// <param name="item">The item to update with all localization data from the mediator.</param>
-        private void UpdateLocalizatedItem(IViewLocalizationItem item)
+        private void UpdateLocalizedItem(IViewLocalizationItem item)
         {
             // Each of the three kinds of item is filled by index from its own key list, so counts
             // and keys must line up per kind.

@@ -53,8 +53,7 @@ namespace Ralviria.Unity.UI.Utilities
         {
             // The pre-show hook, if one is registered, runs before the prefab is instantiated. A
             // null result means no hook.
-            var preShow = _ResourceModel.GetScreenPreShow(screenPrefabName);
-            preShow?.Invoke();
+            _ResourceModel.GetScreenPreShow(screenPrefabName)?.Invoke();
 
             GameObject prefab = _ResourceModel.GetScreenPrefab(screenPrefabName);
             GameObject parent = _SceneModel.ScreenContainer;

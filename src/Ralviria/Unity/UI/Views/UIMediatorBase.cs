@@ -72,8 +72,7 @@ namespace Ralviria.Unity.UI.Views
             int count = _ViewBase.LocalizedItemCount;
             for (int c = 0; c < count; c++)
             {
-                IViewLocalizationItem item = _ViewBase.GetLocalizedItem(c);
-                UpdateLocalizedItem(item);
+                UpdateLocalizedItem(_ViewBase.GetLocalizedItem(c));
             }
         }
 

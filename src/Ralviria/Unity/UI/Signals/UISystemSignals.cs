@@ -15,11 +15,10 @@ namespace Ralviria.Unity.UI.Signals
         public class ShowProgressBlocker : Signal
         {
             /// <summary>
-            /// Each signal declares its own Command type, hiding the base one with new, so a
-            /// command can be bound to this signal alone rather than to every signal of the same
-            /// shape.
+            /// Each signal declares its own Command type, so a command can be bound to this signal
+            /// alone rather than to every signal of the same shape.
             /// </summary>
-            public new class Command : Signal.CommandBase { }
+            public class Command : Signal.CommandBase { }
         }
 
         /// <summary>
@@ -27,7 +26,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class HideProgressBlocker : Signal
         {
-            public new class Command : Signal.CommandBase { }
+            public class Command : Signal.CommandBase { }
         }
 
         /// <summary>
@@ -35,7 +34,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class ShowScreenAtTop : Signal<string>
         {
-            public new class Command : Signal<string>.CommandBase { }
+            public class Command : Signal<string>.CommandBase { }
         }
 
         /// <summary>
@@ -43,7 +42,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class ReplaceTopScreen : Signal<string>
         {
-            public new class Command : Signal<string>.CommandBase { }
+            public class Command : Signal<string>.CommandBase { }
         }
 
         /// <summary>
@@ -51,7 +50,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class CloseTopScreen : Signal
         {
-            public new class Command : Signal.CommandBase { }
+            public class Command : Signal.CommandBase { }
         }
 
         /// <summary>
@@ -61,7 +60,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class CloseScreensUntil : Signal<string>
         {
-            public new class Command : Signal<string>.CommandBase { }
+            public class Command : Signal<string>.CommandBase { }
         }
 
         /// <summary>
@@ -75,7 +74,7 @@ namespace Ralviria.Unity.UI.Signals
             /// Listeners must accept an empty string in either argument: the first screen shown has
             /// no previous one, and closing the last screen leaves no new one.
             /// </summary>
-            public new class Command : Signal<string, string>.CommandBase { }
+            public class Command : Signal<string, string>.CommandBase { }
         }
 
         /// <summary>
@@ -85,7 +84,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class ShowPopup : Signal<string, Action>
         {
-            public new class Command : Signal<string, Action>.CommandBase { }
+            public class Command : Signal<string, Action>.CommandBase { }
         }
 
         /// <summary>
@@ -95,7 +94,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class DestroyAllPopups : Signal
         {
-            public new class Command : Signal.CommandBase { }
+            public class Command : Signal.CommandBase { }
         }
 
         /// <summary>
@@ -108,7 +107,7 @@ namespace Ralviria.Unity.UI.Signals
             /// and Hiding, then Hidden when the slide-out ends. A popup view that is not primary
             /// never animates, so it only ever reports Showing or Hiding.
             /// </summary>
-            public new class Command : Signal<PopupStates>.CommandBase { }
+            public class Command : Signal<PopupStates>.CommandBase { }
         }
 
         /// <summary>
@@ -120,7 +119,7 @@ namespace Ralviria.Unity.UI.Signals
             /// Carries no popup name, so listeners cannot tell which popup was last; they only
             /// learn that none is left.
             /// </summary>
-            public new class Command : Signal.CommandBase { }
+            public class Command : Signal.CommandBase { }
         }
 
         /// <summary>
@@ -128,7 +127,7 @@ namespace Ralviria.Unity.UI.Signals
         /// </summary>
         public class CreateOverlay : Signal<string>
         {
-            public new class Command : Signal<string>.CommandBase { }
+            public class Command : Signal<string>.CommandBase { }
         }
     }
 }

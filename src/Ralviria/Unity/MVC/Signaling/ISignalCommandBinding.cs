@@ -11,8 +11,8 @@ namespace Ralviria.Unity.MVC.Signaling
 		/// Binds the specified command type.
 		/// </summary>
 		/// <returns>The command binding.</returns>
-		/// <typeparam name="TCommand2">The command type.</typeparam>
-		ISignalCommandBinding<TCommand> ToCommand<TCommand2>() where TCommand2: TCommand, new();		
+		/// <typeparam name="TBoundCommand">The command type.</typeparam>
+		ISignalCommandBinding<TCommand> ToCommand<TBoundCommand>() where TBoundCommand: TCommand, new();		
 	
 		#endregion
 	}

@@ -29,9 +29,9 @@ namespace Ralviria.Unity.MVC.Signaling
 		/// <summary>
 		/// One command instance is made here and reused for every dispatch.
 		/// </summary>
-		public ISignalCommandBinding<TCommand> ToCommand<TCommand2>() where TCommand2 : TCommand, new()
+		public ISignalCommandBinding<TCommand> ToCommand<TBoundCommand>() where TBoundCommand : TCommand, new()
 		{
-			_Binder.BindCommand(_Signal, new TCommand2());
+			_Binder.BindCommand(_Signal, new TBoundCommand());
 			return this;
 		}
 

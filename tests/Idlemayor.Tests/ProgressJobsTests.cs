@@ -148,7 +148,7 @@ namespace Idlemayor.Tests
             game.Click("_PurchaseButton");
 
             Assert.InRange(money - simulation.Money, 949000d, 950000.01d);
-            Assert.True(game.Get<GameRegionModel>().GetIsRegionTierPuchased(1));
+            Assert.True(game.Get<GameRegionModel>().GetIsRegionTierPurchased(1));
             Assert.False(game.Active("RegionPurchase(Clone)").Any(sign => sign.GetComponent<RegionPurchaseScript>().Tier == 1));
             // Its nodes are open and new houses may come to its blocks.
             GameWorldModel world = game.Get<GameWorldModel>();

@@ -129,7 +129,7 @@ namespace Idlemayor.Tests
             Assert.Equal(6, game.Get<GameExperienceModel>().Experience);
             Assert.Equal("1", game.Text("_CurrentLevelLabel"));
             Assert.Equal(2, game.Get<GameResearchModel>().GetResearchLevel(GameResearchTypes.ProfessionalBookkeeping));
-            Assert.True(game.Get<GameRegionModel>().GetIsRegionTierPuchased(1));
+            Assert.True(game.Get<GameRegionModel>().GetIsRegionTierPurchased(1));
             Assert.True(game.Get<TutorialModel>().GetIsTutorialCompleted(TutorialTypes.Intro));
             game.Click("_RedeemButton");
 
@@ -140,7 +140,7 @@ namespace Idlemayor.Tests
             game.Frames(30);
             Assert.False(File.Exists(save));
             Assert.Equal(0, game.Get<GameBuildingModel>().ActiveBuildingCount);
-            Assert.False(game.Get<GameRegionModel>().GetIsRegionTierPuchased(1));
+            Assert.False(game.Get<GameRegionModel>().GetIsRegionTierPurchased(1));
             Assert.Equal("$21.50", game.Text("_MoneyLabel"));
             Assert.Contains("Welcome to your city", game.Text("_TextContainer/_Text"));
         }

@@ -80,7 +80,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             {
                 for( int regionRow = 0; regionRow < _DataModel.RegionRows; ++regionRow )
                 {
-                    if( _RegionModel.GetIsRegionTierPuchased( _DataModel.GetRegionTier( regionColumn, regionRow ) ) )
+                    if( _RegionModel.GetIsRegionTierPurchased( _DataModel.GetRegionTier( regionColumn, regionRow ) ) )
                     {
                         foreach( ProblemTypes problem in Enum.GetValues( typeof( ProblemTypes ) ) )
                         {

@@ -233,7 +233,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             save.IsRegionTierPurchased   = new bool[ _DataModel.RegionTierCount ];
             for( int i = 0; i < _DataModel.RegionTierCount; ++i )
             {
-                save.IsRegionTierPurchased[ i ] = _RegionModel.GetIsRegionTierPuchased( i );
+                save.IsRegionTierPurchased[ i ] = _RegionModel.GetIsRegionTierPurchased( i );
             }
         }
 
@@ -255,7 +255,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                     int regionColumn = column / 3;
                     int regionRow    = row    / 3;
                     int tier = _DataModel.GetRegionTier( regionColumn, regionRow );
-                    if( _RegionModel.GetIsRegionTierPuchased( tier ) )
+                    if( _RegionModel.GetIsRegionTierPurchased( tier ) )
                     {
                         node.Data.Unlock( );
                     }

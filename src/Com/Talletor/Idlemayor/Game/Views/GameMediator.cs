@@ -326,13 +326,13 @@ namespace Com.Talletor.Idlemayor.Game.Views {
             for (int column = 0; column < _GameDataModel.RegionColumns; column++) {
                 for (int row = 0; row < _GameDataModel.RegionRows; row++) {
                     int tier = _GameDataModel.GetRegionTier(column, row);
-                    _View.SetRegion(column, row, tier, _RegionModel.GetIsRegionTierPuchased(tier));
+                    _View.SetRegion(column, row, tier, _RegionModel.GetIsRegionTierPurchased(tier));
                 }
             }
 
             // Add region unlock ui elements
             for (int regionTier = 0; regionTier < _GameDataModel.RegionTierCount; regionTier++) {
-                if (!_RegionModel.GetIsRegionTierPuchased(regionTier)) {
+                if (!_RegionModel.GetIsRegionTierPurchased(regionTier)) {
                     Price price = _RegionUtils.CalculateRegionPrice(regionTier);
                     int levelRequirement = _GameDataModel.GetRegionTierUnlockLevel(regionTier);
                     bool isAvailable = levelRequirement <= _ExperienceModel.Level;
@@ -563,7 +563,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
             // Only unpurchased tiers are refreshed, because purchased tiers have no button left to
             // update.
             for (int regionTier = 0; regionTier < _GameDataModel.RegionTierCount; regionTier++) {
-                if (!_RegionModel.GetIsRegionTierPuchased(regionTier)) {
+                if (!_RegionModel.GetIsRegionTierPurchased(regionTier)) {
                     _View.UpdateRegionPurchaseButton(regionTier, _StringUtils.GetMoneyString(_RegionUtils.CalculateRegionPrice(regionTier).Money));
                 }
             }

@@ -54,7 +54,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 		/// <summary>
 		/// An out of range tier throws.
 		/// </summary>
-		public bool GetIsRegionTierPuchased(int tier)
+		public bool GetIsRegionTierPurchased(int tier)
 		{
 			return _IsRegionTierPurchased[tier];
 		}

@@ -375,7 +375,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
             UpdateManager.AddOnce(_GameLoadCompletedSignal.Dispatch);
 
             // Add problem views
-            for (int i = 0; i < _HappinessModel.ReminingProblemCount; i++) {
+            for (int i = 0; i < _HappinessModel.RemainingProblemCount; i++) {
                 ProblemVO problem = _HappinessModel.GetProblem(i);
                 switch (problem.Problem) {
                     case ProblemTypes.Block:

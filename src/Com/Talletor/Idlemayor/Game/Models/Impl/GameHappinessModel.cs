@@ -56,7 +56,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 		/// <summary>
 		/// Reads the list, so it throws before Init and after Uninit.
 		/// </summary>
-		public int ReminingProblemCount { get { return _Problems.Count; } }
+		public int RemainingProblemCount { get { return _Problems.Count; } }
 		public VMProgramData CleanProblemsProgram { get; private set; }
 
 		// **** PUBLIC METHODS **** //

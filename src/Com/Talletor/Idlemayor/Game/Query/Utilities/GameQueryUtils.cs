@@ -277,7 +277,7 @@ namespace Com.Talletor.Idlemayor.Game.Query.Utilities
             this._ConditionExecuters[(int)GameConditionTypes.ThereAreProblems] = condition =>
             {
                 // Counts only problems that are still unresolved.
-                return this._HappinessModel.ReminingProblemCount > 0;
+                return this._HappinessModel.RemainingProblemCount > 0;
             };
         }
         #endregion

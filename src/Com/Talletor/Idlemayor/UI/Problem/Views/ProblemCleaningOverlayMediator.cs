@@ -103,13 +103,13 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
                     {
 						// The shown problem is the last remaining one by index; the overlay must
 						// only be opened while at least one problem remains.
-						var problem = _HappinessModel.GetProblem(_HappinessModel.ReminingProblemCount - 1);
+						var problem = _HappinessModel.GetProblem(_HappinessModel.RemainingProblemCount - 1);
                         int tier = _GameDataModel.GetRegionTier(problem.RegionColumn, problem.RegionRow);
                         string tierName = _GameDataModel.GetRegionTierName(tier);
                         string problemName = _LocalizationModel.GetString(_StringUtils.GetProblemNameKey(problem.Problem));
                         // Counter of the problem being cleared, e.g. 5 total with 3 remaining
                         // shows 3/5.
-                        string amount = $"{_HappinessModel.TotalProblemCount - _HappinessModel.ReminingProblemCount + 1}/{_HappinessModel.TotalProblemCount}";
+                        string amount = $"{_HappinessModel.TotalProblemCount - _HappinessModel.RemainingProblemCount + 1}/{_HappinessModel.TotalProblemCount}";
                         _View.Show(problemName, tierName, "price", amount);
                     } 
                     else

@@ -198,7 +198,7 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                 case TutorialMaskWorldTargets.LastAvailableProblem:
                     // Aims at the last remaining problem; with a count of zero this passes index
                     // -1.
-                    return _GameViewModel.ViewInstance.GetComponent<GameView>().GetProblemWorldPosition(_HappinessModel.ReminingProblemCount - 1);
+                    return _GameViewModel.ViewInstance.GetComponent<GameView>().GetProblemWorldPosition(_HappinessModel.RemainingProblemCount - 1);
             }
 
             return new Vector3();

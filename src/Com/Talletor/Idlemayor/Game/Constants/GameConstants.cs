@@ -46,7 +46,7 @@ namespace Com.Talletor.Idlemayor.Game.Constants
             public const int UnlockAtLevel = 3;
 
             public const double Minimum = 0d;
-            public const double Avarage = 50d;
+            public const double Average = 50d;
             public const double Maximum = 100d;
 
             public const double ShortTermOfflineDropDuration = 2 * 60d;

@@ -44,7 +44,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         public int GetHappinessLevel()
         {
-            if( _HappinessModel.Happiness < GameConstants.Happiness.Avarage )
+            if( _HappinessModel.Happiness < GameConstants.Happiness.Average )
             {
                 return 0;
             }

@@ -142,11 +142,11 @@ namespace Idlemayor.Tests
             Assert.Equal(45L, researchUtils.CalculateResearchPrice(GameResearchTypes.ManifestDestiny, 3).Gold);
 
             // The starting 10 gold buys the first Professional Bookkeeping step once unlocked.
-            Assert.False(researchUtils.IsThereAAvailableResearch());
+            Assert.False(researchUtils.IsThereAnAvailableResearch());
             research.UnlockResearch();
-            Assert.True(researchUtils.IsThereAAvailableResearch());
+            Assert.True(researchUtils.IsThereAnAvailableResearch());
             simulation.Spend(new Price(0, 1));
-            Assert.False(researchUtils.IsThereAAvailableResearch());
+            Assert.False(researchUtils.IsThereAnAvailableResearch());
 
             // Nothing is available once every research is at the maximum level.
             simulation.GoldEarned(100000);
@@ -155,7 +155,7 @@ namespace Idlemayor.Tests
                 research.UpgradeResearch(GameResearchTypes.ProfessionalBookkeeping);
                 research.UpgradeResearch(GameResearchTypes.ManifestDestiny);
             }
-            Assert.False(researchUtils.IsThereAAvailableResearch());
+            Assert.False(researchUtils.IsThereAnAvailableResearch());
         }
 
         [Fact]

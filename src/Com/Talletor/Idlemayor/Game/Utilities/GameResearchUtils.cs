@@ -28,7 +28,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// True once research is unlocked and some research below the maximum level can be
         /// afforded for its next level.
         /// </summary>
-        public bool IsThereAAvailableResearch()
+        public bool IsThereAnAvailableResearch()
         {
             if( !_ResearchModel.IsResearchUnlocked )
             {

@@ -314,13 +314,13 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
             _View.GoldEarned(_StringUtils.GetGoldString(newAmount), _StringUtils.GetGoldString(earnedAmount));
             // Gold changes can make research affordable or unaffordable, so the research button's
             // waving effect is re-evaluated on every gain or spend.
-            _View.ShowAvailableResearch(_ResearchUtils.IsThereAAvailableResearch());
+            _View.ShowAvailableResearch(_ResearchUtils.IsThereAnAvailableResearch());
         }
 
         private void OnGoldSpend(long remainigAmount, long spendAmount)
         {
             _View.GoldSpend(_StringUtils.GetGoldString(remainigAmount), _StringUtils.GetGoldString(spendAmount));
-            _View.ShowAvailableResearch(_ResearchUtils.IsThereAAvailableResearch());
+            _View.ShowAvailableResearch(_ResearchUtils.IsThereAnAvailableResearch());
         }
 
 		private void OnExperienceGained(long newValue, long gainedValue)

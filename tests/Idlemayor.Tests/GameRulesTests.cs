@@ -66,17 +66,17 @@ namespace Idlemayor.Tests
         public void PrerequisitesAndUnlockLevelGateConstruction()
         {
             GameBuildingUtils buildingUtils = Get<GameBuildingUtils>();
-            Assert.True(buildingUtils.AreBuildingPrerequestsBuilt(BuildingTypes.CityHall));
+            Assert.True(buildingUtils.AreBuildingPrerequisitesBuilt(BuildingTypes.CityHall));
             Assert.True(buildingUtils.IsBuildingUnlockLevelReached(BuildingTypes.CityHall));
-            Assert.False(buildingUtils.AreBuildingPrerequestsBuilt(BuildingTypes.WaterWorks));
+            Assert.False(buildingUtils.AreBuildingPrerequisitesBuilt(BuildingTypes.WaterWorks));
             Assert.False(buildingUtils.IsBuildingUnlockLevelReached(BuildingTypes.WaterWorks));
 
             BuildCityHall();
             Get<GameExperienceModel>().LevelUp();
-            Assert.True(buildingUtils.AreBuildingPrerequestsBuilt(BuildingTypes.WaterWorks));
+            Assert.True(buildingUtils.AreBuildingPrerequisitesBuilt(BuildingTypes.WaterWorks));
             Assert.True(buildingUtils.IsBuildingUnlockLevelReached(BuildingTypes.WaterWorks));
             // Power Plant needs Water Works too, and level 3.
-            Assert.False(buildingUtils.AreBuildingPrerequestsBuilt(BuildingTypes.PowerPlant));
+            Assert.False(buildingUtils.AreBuildingPrerequisitesBuilt(BuildingTypes.PowerPlant));
             Assert.False(buildingUtils.IsBuildingUnlockLevelReached(BuildingTypes.PowerPlant));
         }
 

@@ -52,12 +52,12 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// True when every prerequisite building already stands somewhere on the map; a building
         /// without prerequisites always passes.
         /// </summary>
-        public bool AreBuildingPrerequestsBuilt( BuildingTypes building )
+        public bool AreBuildingPrerequisitesBuilt( BuildingTypes building )
         {
-            BuildingTypes[] prerequests = _DataModel.GetBuilding( building ).PrerequestsBuildings;
-            for( int i = 0; i < prerequests.Length; ++i )
+            BuildingTypes[] prerequisites = _DataModel.GetBuilding( building ).PrerequisiteBuildings;
+            for( int i = 0; i < prerequisites.Length; ++i )
             {
-                if( _BuildingModel.GetBuildingNode( prerequests[ i ] ) == null )
+                if( _BuildingModel.GetBuildingNode( prerequisites[ i ] ) == null )
                 {
                     return false;
                 }

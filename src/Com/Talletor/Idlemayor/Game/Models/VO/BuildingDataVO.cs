@@ -30,7 +30,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.VO
         /// The array is stored by reference, so changes made by the caller after construction show
         /// through here.
         /// </summary>
-        public readonly BuildingTypes[] PrerequestsBuildings;
+        public readonly BuildingTypes[] PrerequisiteBuildings;
         #endregion
 
         #region Construct & Destruct
@@ -42,7 +42,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.VO
             double populationAddIncrement,
             double taxAdd,
             int unlockLevel,
-            params BuildingTypes[] prerequests)
+            params BuildingTypes[] prerequisites)
         {
             this.BuildingType = buildingType;
             this.PriceBase = priceBase;
@@ -51,7 +51,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.VO
             this.PopulationAddIncrement = populationAddIncrement;
             this.TaxAdd = taxAdd;
             this.UnlockLevel = unlockLevel;
-            this.PrerequestsBuildings = prerequests;
+            this.PrerequisiteBuildings = prerequisites;
         }
 
         #endregion

@@ -77,7 +77,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
                 if (_BuildingModel.GetBuildingNode(building) != null)
                     continue;
 
-                if (!_BuildingUtils.AreBuildingPrerequestsBuilt(building))
+                if (!_BuildingUtils.AreBuildingPrerequisitesBuilt(building))
                     continue;
 
                 // The AddItem flag is true when the level is NOT reached, so true means the locked

@@ -42,9 +42,9 @@ namespace Com.Talletor.Idlemayor.Game.Views
         /// Each colour array needs at least two entries: index 0 is used for the shadow and index 1
         /// for the text. At most one upgrade icon is active at a time.
         /// </summary>
-        public void Change( bool isUpgradeble, bool isMilestone ) 
+        public void Change( bool isUpgradable, bool isMilestone ) 
         {
-            if( isUpgradeble )
+            if( isUpgradable )
             {
                 if( isMilestone )
                 {

@@ -264,7 +264,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
         /// <summary>
         /// Min and max are both 4, so the zoom is fixed at 4 while the camera is focused.
         /// </summary>
-        private void SetCameraZoomlimitstoFocus()
+        private void SetCameraZoomLimitsToFocus()
         {
             float minY = 4f;
             _Camera.SetZoomLimits(minY, minY);
@@ -285,7 +285,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
             worldPosition.z = Camera.main.transform.position.z;
             _Camera.SetTargetPosition(worldPosition);
             _Camera.SetSlowCameraFollow();
-            SetCameraZoomlimitstoFocus();
+            SetCameraZoomLimitsToFocus();
         }
 
         public void FocusCameraToNode(int column, int row, Vector3 offset)
@@ -295,7 +295,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
             worldPosition.z = _Camera.CameraPosition.z;
             _Camera.SetTargetPosition(worldPosition);
             _Camera.SetSlowCameraFollow();
-            SetCameraZoomlimitstoFocus();
+            SetCameraZoomLimitsToFocus();
         }
 
         /// <summary>
@@ -512,12 +512,12 @@ namespace Com.Talletor.Idlemayor.Game.Views
         /// appears when the flying effect lands, and if Unload kills the tween first it never
         /// appears.
         /// </summary>
-        public void AddHouseToResidentBlockNodeFromBuilding(int column, int row, int slot, Sprite sprite, int buildingColumn, int BuildingRow)
+        public void AddHouseToResidentBlockNodeFromBuilding(int column, int row, int slot, Sprite sprite, int buildingColumn, int buildingRow)
         {
             var node = (ResidentBlockViewScript)_Nodes[column, row];
 
             GameObject effectObject = Instantiate(_NewHouseEffectPrefab, _NodeContainer.transform);
-            effectObject.transform.position = _Nodes[buildingColumn, BuildingRow].transform.position;
+            effectObject.transform.position = _Nodes[buildingColumn, buildingRow].transform.position;
 
             effectObject.transform.DOMove(node.GetSlotWorldPosition(slot), BUILT_ANIMATION_DURATION)
                 .SetEase(Ease.OutCirc)

@@ -55,9 +55,9 @@ namespace Com.Talletor.Idlemayor.Game.Commands
 
             protected override void ExecuteMethod(int newLevel)
             {
-                // The gold reward is looked up for the level just reached.
-                double goldReward = _RewardUtils.GetLevelUp(newLevel);
-                _SimulationModel.CollectLevelupReward(goldReward);
+                // The money reward is looked up for the level just reached.
+                double moneyReward = _RewardUtils.GetLevelUp(newLevel);
+                _SimulationModel.CollectLevelupReward(moneyReward);
             }
         }
     }

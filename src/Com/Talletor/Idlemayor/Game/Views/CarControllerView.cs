@@ -115,8 +115,8 @@ namespace Com.Talletor.Idlemayor.Game.Views
                 // Speed is in world units per second, so progress advances by distance over
                 // segment length. A segment whose two waypoints are equal has zero length and
                 // would divide by zero.
-                float m = car.Speed * Time.deltaTime;
-                float progress = (delta.magnitude * car.CurrentProgress + m) / delta.magnitude;
+                float distance = car.Speed * Time.deltaTime;
+                float progress = (delta.magnitude * car.CurrentProgress + distance) / delta.magnitude;
 
                 // Progress can slightly exceed 1 on the frame the car passes B, so the car may
                 // overshoot B a little before snapping to the next segment.

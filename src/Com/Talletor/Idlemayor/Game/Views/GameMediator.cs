@@ -117,7 +117,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
         private SelectRegionTier _SelectRegionTierSignal;
 
         [Inject]
-        private SelectDonation _SelectDonation;
+        private SelectDonation _SelectDonationSignal;
 
         #endregion // Request Signals
 
@@ -284,7 +284,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
 
         private void OnDonationSelected(int donationId) {
             _SoundService.PlayEffect("UISelect_SoundFX");
-            _SelectDonation.Dispatch(donationId);
+            _SelectDonationSignal.Dispatch(donationId);
         }
 
         private void OnViewAnimationStarted(GameAnimations animation) {
@@ -298,8 +298,8 @@ namespace Com.Talletor.Idlemayor.Game.Views {
         /// </summary>
         private void OnViewAnimationCompleted(GameAnimations animation) {
             if (animation == GameAnimations.BuildingBuilt) {
-                GameNode n = _BuildingModel.GetBuildingNode(_BuildingModel.LastConstructedBuilding);
-                _SelectNodeSignal.Dispatch(n.Column, n.Row);
+                GameNode node = _BuildingModel.GetBuildingNode(_BuildingModel.LastConstructedBuilding);
+                _SelectNodeSignal.Dispatch(node.Column, node.Row);
             }
             _GameAnimationCompletedSignal.Dispatch(animation);
         }

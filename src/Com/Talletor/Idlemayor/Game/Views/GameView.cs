@@ -795,14 +795,14 @@ namespace Com.Talletor.Idlemayor.Game.Views
                 EndDrag();
 
                 Vector2 worldPosition = (Vector2)Camera.main.ScreenToWorldPoint(_PointerInputs[0].CurrentPosition);
-                Collider2D[] col = Physics2D.OverlapPointAll(worldPosition);
+                Collider2D[] colliders = Physics2D.OverlapPointAll(worldPosition);
 
                 // A tap counts only if the pointer was alone for its whole life, was held for less
                 // than 0.3 s and world interaction is not locked. Only the first collider found is
                 // considered.
-                if(col != null && col.Length > 0 && !_TapCanceled && (DateTime.UtcNow - _FirstTouchStartTime) < _TapDuration && !_WorldInteractionLock)
+                if(colliders != null && colliders.Length > 0 && !_TapCanceled && (DateTime.UtcNow - _FirstTouchStartTime) < _TapDuration && !_WorldInteractionLock)
                 {
-                    GameObject go = col[0].gameObject;
+                    GameObject go = colliders[0].gameObject;
                     GameElementScript script = go.GetComponent<GameElementScript>();
 
                     if(script != null)
@@ -816,19 +816,19 @@ namespace Com.Talletor.Idlemayor.Game.Views
                         }
                         else if (script.ElementType == GameElements.RegionPurchase)
                         {
-                            var buildingPurchase = _SelectedObject.GetComponent<RegionPurchaseScript>();
+                            var regionPurchase = _SelectedObject.GetComponent<RegionPurchaseScript>();
 
-                            if(buildingPurchase.IsUnlocked)
+                            if(regionPurchase.IsUnlocked)
                             {
-                                _OnRegionPurchaseSelected(buildingPurchase.Tier);
+                                _OnRegionPurchaseSelected(regionPurchase.Tier);
                             }
                             else
                             {
                                 // Removing the old shake first lets repeated taps restart it
                                 // instead of stacking shakes.
-                                UIEffectBaseScript<UIShakeEffectScript>.Remove(buildingPurchase.gameObject);
-                                UIEffectBaseScript<UIShakeEffectScript>.Add(buildingPurchase.gameObject)
-                                    .SetTarget(buildingPurchase.LockedContent)
+                                UIEffectBaseScript<UIShakeEffectScript>.Remove(regionPurchase.gameObject);
+                                UIEffectBaseScript<UIShakeEffectScript>.Add(regionPurchase.gameObject)
+                                    .SetTarget(regionPurchase.LockedContent)
                                     .SetToRemoveOnComplete()
                                     .SetMovement(0.02f)
                                     .SetDuration(0.25f, 1f);

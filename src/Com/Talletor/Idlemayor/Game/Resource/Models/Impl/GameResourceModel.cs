@@ -33,9 +33,9 @@ namespace Com.Talletor.Idlemayor.Game.Resource.Models.Impl
             // Every problem type gets an empty list up front, so GetProblemCount returns 0 rather
             // than throwing for a type with no prefabs.
             Array problemValues = Enum.GetValues(typeof(ProblemTypes));
-            foreach (ProblemTypes val in problemValues)
+            foreach (ProblemTypes problem in problemValues)
             {
-                _ProblemPrefabs[val] = new List<GameObject>();
+                _ProblemPrefabs[problem] = new List<GameObject>();
             }
         }
 

@@ -201,7 +201,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         public void InitHappiness( )
         {
             // Happiness starts locked at a value of 50.
-            _HappinessModel.Init( false, 50 );
+            _HappinessModel.Init( false, GameConstants.Happiness.Average );
         }
 
         public void SaveHappiness( GameSaveVO_V0 save )

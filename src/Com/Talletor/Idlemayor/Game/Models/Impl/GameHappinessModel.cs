@@ -89,7 +89,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 			double currentHappiness = Happiness;
 			// Happiness is capped at 100: from 95, a gain of 10 gives 100, and the signal still
 			// reports the gain as 10.
-			Happiness = Math.Min(100d, Happiness + gainedHappiness);
+			Happiness = Math.Min(GameConstants.Happiness.Maximum, Happiness + gainedHappiness);
 			_HappinessIncreasedSignal.Dispatch(currentHappiness, Happiness, gainedHappiness);
 		}
 
@@ -129,7 +129,7 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 			_ProblemRemovedSignal.Dispatch(index);
 
 			double previousHappiness = Happiness;
-			Happiness = Math.Min(100d, Happiness + gainedHappiness);
+			Happiness = Math.Min(GameConstants.Happiness.Maximum, Happiness + gainedHappiness);
 			_HappinessIncreasedSignal.Dispatch(previousHappiness, Happiness, gainedHappiness);
 		}
 	}

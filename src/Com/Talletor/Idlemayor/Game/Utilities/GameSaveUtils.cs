@@ -55,8 +55,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                 for( int row = 0; row < rowCount; ++row )
                 {
                     GameNode node = grid.GetNodeByLocation( column, row );
-                    int regionColumn = column / 3;
-                    int regionRow    = row    / 3;
+                    int regionColumn = column / GameConstants.RegionSize;
+                    int regionRow    = row    / GameConstants.RegionSize;
                     int tier = _DataModel.GetRegionTier( regionColumn, regionRow );
                     node.Data.Init( tier );
                 }
@@ -70,9 +70,9 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         public void InitGrid( GameGrid grid )
         {
-            for( int column = 0; column < 4; ++column )
+            for( int column = 0; column < GameConstants.MaxRegionColumns; ++column )
             {
-                for( int row = 0; row < 4; ++row )
+                for( int row = 0; row < GameConstants.MaxRegionRows; ++row )
                 {
                     CreateRegion( grid, column, row, _DataModel.GetRegionUserNode( column, row ) );
                 }
@@ -224,7 +224,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             bool[] isRegionTierPurchased = new bool[ _DataModel.RegionTierCount ];
             isRegionTierPurchased[ 0 ] = true;
 
-            _RegionModel.Init( 4, 4, isRegionTierPurchased, 0 );
+            _RegionModel.Init( GameConstants.MaxRegionColumns, GameConstants.MaxRegionRows, isRegionTierPurchased, 0 );
         }
 
         public void SaveRegion( GameSaveVO_V0 save )
@@ -243,7 +243,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         public void LoadRegion( GameGrid grid )
         {
-            _RegionModel.Init( 4, 4, _SaveModel.GetIsRegionTierPurchased( ), _SaveModel.LastPurchasedRegionTier );
+            _RegionModel.Init( GameConstants.MaxRegionColumns, GameConstants.MaxRegionRows, _SaveModel.GetIsRegionTierPurchased( ), _SaveModel.LastPurchasedRegionTier );
 
             int columnCount = grid.ColumnCount;
             int rowCount    = grid.RowCount;
@@ -252,8 +252,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                 for( int row = 0; row < rowCount; ++row )
                 {
                     GameNode node = grid.GetNodeByLocation( column, row );
-                    int regionColumn = column / 3;
-                    int regionRow    = row    / 3;
+                    int regionColumn = column / GameConstants.RegionSize;
+                    int regionRow    = row    / GameConstants.RegionSize;
                     int tier = _DataModel.GetRegionTier( regionColumn, regionRow );
                     if( _RegionModel.GetIsRegionTierPurchased( tier ) )
                     {
@@ -471,8 +471,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         private void CreateRegion( GameGrid grid, int regionColumn, int regionRow, int nodeCount )
         {
-            int startColumn = regionColumn * 3;
-            int startRow    = regionRow    * 3;
+            int startColumn = regionColumn * GameConstants.RegionSize;
+            int startRow    = regionRow    * GameConstants.RegionSize;
             int remaining = 9;
             int[] buildingNodes = new int[ remaining ];
             for( int i = 0; i < remaining; ++i )
@@ -499,8 +499,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
 
                 // A cell value v maps to column offset v/3 and row offset v%3. For example, 5
                 // gives (+1,+2).
-                int column = startColumn + nodeValue / 3;
-                int row    = startRow    + nodeValue % 3;
+                int column = startColumn + nodeValue / GameConstants.RegionSize;
+                int row    = startRow    + nodeValue % GameConstants.RegionSize;
                 // Building nodes are fetched from the world model here, while resident blocks
                 // below come from the passed grid. The two are expected to be the same grid.
                 GameNode gameNode = _WorldModel.GetNode( column, row );
@@ -510,8 +510,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             for( int i = 0; i < remaining; ++i )
             {
                 int nodeValue = buildingNodes[ i ];
-                int column = startColumn + nodeValue / 3;
-                int row    = startRow    + nodeValue % 3;
+                int column = startColumn + nodeValue / GameConstants.RegionSize;
+                int row    = startRow    + nodeValue % GameConstants.RegionSize;
                 GameNode gameNode = grid.GetNodeByLocation( column, row );
                 gameNode.Data.SetAsResidentBlockNode( );
             }

@@ -16,8 +16,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             // Cells within a region are 1.05 units apart, while regions start every 3 units, which
             // leaves a small gap between regions. column/3 is an integer division, so Floor has no
             // effect.
-            pos += ( Mathf.Floor ( column / 3 ) * 3 + ( column % 3 ) * 1.05f )  * GameWorldConstants.COLUMN_AXIS;
-            pos += ( Mathf.Floor ( row    / 3 ) * 3 + ( row    % 3 ) * 1.05f )  * GameWorldConstants.ROW_AXIS;
+            pos += ( Mathf.Floor ( column / GameConstants.RegionSize ) * GameConstants.RegionSize + ( column % GameConstants.RegionSize ) * 1.05f )  * GameWorldConstants.COLUMN_AXIS;
+            pos += ( Mathf.Floor ( row    / GameConstants.RegionSize ) * GameConstants.RegionSize + ( row    % GameConstants.RegionSize ) * 1.05f )  * GameWorldConstants.ROW_AXIS;
             // Scales from layout units to world units. The same divisor of 200 is used in
             // GetGridWorldSize.
             pos /= 200f;

@@ -1,3 +1,4 @@
+using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Utilities;
 using System.Collections.Generic;
 using UnityEngine;
@@ -106,9 +107,9 @@ namespace Com.Talletor.Idlemayor.Game.Views
                 // the first.
                 RoadWaypoint waypointB = car.Path.GetWaypoint((car.CurrentRoad + 1) % car.Path.WaypointCount);
 
-                Vector3 positionA = GameWorldUtils.GetNodePosition(waypointA.RegionColumn * 3, waypointA.RegionRow * 3);
+                Vector3 positionA = GameWorldUtils.GetNodePosition(waypointA.RegionColumn * GameConstants.RegionSize, waypointA.RegionRow * GameConstants.RegionSize);
                 positionA.z += _NodeZOffset;
-                Vector3 positionB = GameWorldUtils.GetNodePosition(waypointB.RegionColumn * 3, waypointB.RegionRow * 3);
+                Vector3 positionB = GameWorldUtils.GetNodePosition(waypointB.RegionColumn * GameConstants.RegionSize, waypointB.RegionRow * GameConstants.RegionSize);
                 positionB.z += _NodeZOffset;
                 Vector3 delta = positionB - positionA;
 

@@ -382,13 +382,13 @@ namespace Com.Talletor.Idlemayor.Game.Views {
                         // Problem positions are given in region coordinates and converted to grid
                         // cells at three cells per region. A block problem sits at the region's
                         // first column and middle row, so region (2,1) puts it at column 6, row 4.
-                        _View.AddBlockProblem(i, problem.RegionColumn * 3, (problem.RegionRow * 3) + 1, _GameResourceModel.GetProblemPrefab(ProblemTypes.Block, 0));
+                        _View.AddBlockProblem(i, problem.RegionColumn * GameConstants.RegionSize, (problem.RegionRow * GameConstants.RegionSize) + 1, _GameResourceModel.GetProblemPrefab(ProblemTypes.Block, 0));
                         break;
 
                     case ProblemTypes.Street:
                         // A street problem uses the region's last column and middle row, so region
                         // (2,1) puts it at column 8, row 4.
-                        _View.AddStreetProblem(i, (problem.RegionColumn * 3) + 2, (problem.RegionRow * 3) + 1, true, _GameResourceModel.GetProblemPrefab(ProblemTypes.Street, 0));
+                        _View.AddStreetProblem(i, (problem.RegionColumn * GameConstants.RegionSize) + 2, (problem.RegionRow * GameConstants.RegionSize) + 1, true, _GameResourceModel.GetProblemPrefab(ProblemTypes.Street, 0));
                         break;
 
                     case ProblemTypes.Road:

@@ -164,8 +164,8 @@ namespace Com.Talletor.Idlemayor.Game.Views
         {
             _Regions = new RegionGroundScript[maxRegionColumns, maxRegionRows];
 
-            _ColumnCount = maxRegionColumns * 3;
-            _RowCount = maxRegionRows * 3;
+            _ColumnCount = maxRegionColumns * GameConstants.RegionSize;
+            _RowCount = maxRegionRows * GameConstants.RegionSize;
             _Nodes = new NodeViewScript[_ColumnCount, _RowCount];
 
             for (int row = 0; row < _RowCount; ++row)
@@ -177,10 +177,10 @@ namespace Com.Talletor.Idlemayor.Game.Views
 
                     // The top-left node of every 3 by 3 block holds that region's ground, so the
                     // region index is the node index divided by 3.
-                    if (row % 3 == 0 && column % 3 == 0)
+                    if (row % GameConstants.RegionSize == 0 && column % GameConstants.RegionSize == 0)
                     {
-                        int regionColumn = column / 3;
-                        int regionRow = row / 3;
+                        int regionColumn = column / GameConstants.RegionSize;
+                        int regionRow = row / GameConstants.RegionSize;
 
                         var go = Instantiate(_RegionGroundPrefab, _GroundContainer.transform);
                         go.transform.position = worldPosition;
@@ -600,7 +600,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
         /// </summary>
         public void AddRoadProblem(int id, int regionColumn, int regionRow, bool flip, GameObject prefab)
         {
-            var worldPosition = GameWorldUtils.GetNodePosition(regionColumn * 3, regionRow * 3);
+            var worldPosition = GameWorldUtils.GetNodePosition(regionColumn * GameConstants.RegionSize, regionRow * GameConstants.RegionSize);
             worldPosition.z += _NodeZOffset;
 
             var go = Instantiate(prefab, _NodeContainer.transform);

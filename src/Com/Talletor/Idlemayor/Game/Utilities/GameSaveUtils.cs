@@ -350,8 +350,8 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                 if( node.Data.HouseSlots != null )
                 {
                     // Each block is taken to have exactly 4 house slots.
-                    save.NodeHouseSlots[ node.Column, node.Row ] = new int[ 4 ];
-                    Array.Copy( node.Data.HouseSlots, save.NodeHouseSlots[ node.Column, node.Row ], 4 );
+                    save.NodeHouseSlots[ node.Column, node.Row ] = new int[ GameConstants.MaxResidentBlockHouse ];
+                    Array.Copy( node.Data.HouseSlots, save.NodeHouseSlots[ node.Column, node.Row ], GameConstants.MaxResidentBlockHouse );
                 }
             }
         }
@@ -376,7 +376,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
                     {
                         node.Data.SetAsResidentBlockNode( );
                         node.Data.HouseCount = _SaveModel.GetNodeHouseCount( column, row );
-                        Array.Copy( _SaveModel.GetNodeHouseSlots( column, row ), node.Data.HouseSlots, 4 );
+                        Array.Copy( _SaveModel.GetNodeHouseSlots( column, row ), node.Data.HouseSlots, GameConstants.MaxResidentBlockHouse );
                         residentBlockNodes.Add( node );
                     }
                 }

@@ -20,7 +20,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
             pos += ( Mathf.Floor ( row    / GameConstants.RegionSize ) * GameConstants.RegionSize + ( row    % GameConstants.RegionSize ) * 1.05f )  * GameWorldConstants.ROW_AXIS;
             // Scales from layout units to world units. The same divisor of 200 is used in
             // GetGridWorldSize.
-            pos /= 200f;
+            pos /= GameWorldConstants.PIXEL_PER_UNIT;
             return pos;
         }
 
@@ -28,9 +28,9 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         {
             // The bounds are centred horizontally. Vertically, they extend a border-sized margin
             // below zero.
-            float width  = 682.6667f * ( columnCount + borderNodes ) / 200f;
-            float height = 323f * (    rowCount + borderNodes ) / 200f;
-            float top    = 323f * (              borderNodes ) / 200f;
+            float width  = GameWorldConstants.NODE_WIDTH * ( columnCount + borderNodes ) / GameWorldConstants.PIXEL_PER_UNIT;
+            float height = GameWorldConstants.NODE_HEIGHT * (    rowCount + borderNodes ) / GameWorldConstants.PIXEL_PER_UNIT;
+            float top    = GameWorldConstants.NODE_HEIGHT * (              borderNodes ) / GameWorldConstants.PIXEL_PER_UNIT;
 
             return new Rect
             {

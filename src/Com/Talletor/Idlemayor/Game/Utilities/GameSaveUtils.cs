@@ -388,7 +388,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
 
         public void InitSimulation( )
         {
-            TimeSpan step      = TimeSpan.FromSeconds( 1 ); 
+            TimeSpan step      = TimeSpan.FromSeconds( GameConstants.InitialCycleDuration ); 
             // The starting money covers the CityHall price at level 1 plus level 2. The starting
             // gold covers the first ProfessionalBookkeeping level.
             double   money     = _BuildingUtils.CalculateBuildingPrice( BuildingTypes.CityHall, 1 ).Money
@@ -414,7 +414,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         public void LoadSimulation( )
         {
             // The step is always 1 second, whatever step value was saved.
-            TimeSpan step = TimeSpan.FromSeconds( 1 ); 
+            TimeSpan step = TimeSpan.FromSeconds( GameConstants.InitialCycleDuration ); 
             _SimulationModel.Init( step, _SaveModel.SimulationStepCounter, _SaveModel.SimulationLastUpdate, 
                                    _SaveModel.Money, _SaveModel.Gold );
         }

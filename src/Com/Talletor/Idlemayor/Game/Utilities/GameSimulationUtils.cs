@@ -59,7 +59,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         public void ApplyOfflineEarnings( DateTime now, TimeSpan offlineDuration )
         {
-            TimeSpan calculateMin = TimeSpan.FromSeconds( 60 );
+            TimeSpan calculateMin = TimeSpan.FromSeconds( GameConstants.OfflineEarningShortDuration );
 
             double   earningsPerCycle = CalculateEarningPerCycle();
             double   earnings;

@@ -50,7 +50,7 @@ namespace Com.Talletor.Idlemayor.Game.Commands
                 ResearchDataVO researchData = _DataModel.GetResearch(research);
                 // The price grows linearly with the current level, e.g. at level 2 the next step
                 // costs PricePerStep * 3.
-                Price researchPrice = researchData.PricePerStep * (double)(_ResearchModel.GetResearchLevel(research) + 1);
+                Price researchPrice = researchData.PricePerStep * (_ResearchModel.GetResearchLevel(research) + 1);
 
                 // Spends at the current level's price before upgrading, so the upgrade cannot
                 // change what it costs.

@@ -21,7 +21,7 @@ namespace Com.Talletor.Idlemayor.Game.Utilities
         /// </summary>
         public Price CalculateResearchPrice( GameResearchTypes research, int level )
         {
-            return _DataModel.GetResearch( research ).PricePerStep * (double)level;
+            return _DataModel.GetResearch( research ).PricePerStep * level;
         }
 
         /// <summary>

@@ -794,7 +794,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
             {
                 EndDrag();
 
-                Vector2 worldPosition = (Vector2)Camera.main.ScreenToWorldPoint(_PointerInputs[0].CurrentPosition);
+                Vector2 worldPosition = Camera.main.ScreenToWorldPoint(_PointerInputs[0].CurrentPosition);
                 Collider2D[] colliders = Physics2D.OverlapPointAll(worldPosition);
 
                 // A tap counts only if the pointer was alone for its whole life, was held for less

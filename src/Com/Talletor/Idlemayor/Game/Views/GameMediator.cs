@@ -600,8 +600,7 @@ namespace Com.Talletor.Idlemayor.Game.Views {
                     // The ShowWorldMask opcode is expected to carry FocusVMOpcodeDataForWorldMask.
                     // The cast throws if a different data type arrives with it.
                     FocusVMOpcodeDataForWorldMask focusOpcode = (FocusVMOpcodeDataForWorldMask) opcode;
-                    Vector3 pos = _TutorialUtils.GetMaskWorldTargetPosition(focusOpcode.Target);
-                    _View.FocusCameraToPosition(pos);
+                    _View.FocusCameraToPosition(_TutorialUtils.GetMaskWorldTargetPosition(focusOpcode.Target));
                     break;
 
                 // Hiding the mask returns the camera to its default focus, the same as clearing a

@@ -225,9 +225,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
         /// </summary>
         private void InitCamera()
         {
-            var size = GameWorldUtils.GetGridWorldSize(_Nodes.GetLength(0),  _Nodes.GetLength(1), 3);
-
-            _Camera.SetCameraLimits(size);
+            _Camera.SetCameraLimits(GameWorldUtils.GetGridWorldSize(_Nodes.GetLength(0),  _Nodes.GetLength(1), 3));
         }
 
         /// <summary>
@@ -415,8 +413,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
 
         public void UnlockEmptyBuildingNode(int column, int row)
         {
-            var node = _Nodes[column, row];
-            node.Unlock();
+            _Nodes[column, row].Unlock();
         }
 
         /// <summary>
@@ -497,8 +494,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
 
         public void UnlockResidentBlockNode(int column, int row)
         {
-            var node = _Nodes[column, row];
-            node.Unlock();
+            _Nodes[column, row].Unlock();
         }
 
         public void AddHouseToResidentBlockNode(int column, int row, int slot, Sprite sprite)
@@ -634,8 +630,7 @@ namespace Com.Talletor.Idlemayor.Game.Views
 
             // Removing the GameElementScript at once makes taps ignore the problem while it
             // shrinks, since taps need that component.
-            var component = problem.gameObject.GetComponent<GameElementScript>();
-            Destroy(component);
+            Destroy(problem.gameObject.GetComponent<GameElementScript>());
         }
 
         public Vector3 GetProblemWorldPosition(int id)

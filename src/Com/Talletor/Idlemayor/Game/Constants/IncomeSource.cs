@@ -1,8 +1,5 @@
 namespace Com.Talletor.Idlemayor.Game.Constants
 {
-    /// <summary>
-    /// The enum is declared as IncomeSource, singular; search by that name, not the file's.
-    /// </summary>
     public enum IncomeSource
     {
         Tax,

@@ -73,9 +73,9 @@ namespace Com.Talletor.Idlemayor.Game.Models.Impl
 			_RegionTierUnlockLevel = levels;
 		}
 
-		public void SetLevelMaxExperience(long[] list)
+		public void SetLevelMaxExperience(long[] levelMaxExperience)
 		{
-			_LevelMaxExperience = list;
+			_LevelMaxExperience = levelMaxExperience;
 		}
 
 		/// <summary>

@@ -44,7 +44,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			
 		}
 
-		public void ClearConstructionList()
+		public void ClearResearchList()
 		{
 			_List.ClearItems();
 		}

@@ -133,7 +133,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			var level = _ResearchModel.GetResearchLevel(research);
 			var price = _ResearchUtils.CalculateResearchPrice(research, level + 1);
 			var cam = _SimulationUtils.CanAfford(price);
-			_View.LevelUgraded(level / 10f, _StringUtils.GetPercentageForNormalizedString(data.EffectPerStep * level), 
+			_View.LevelUpgraded(level / 10f, _StringUtils.GetPercentageForNormalizedString(data.EffectPerStep * level), 
 				_StringUtils.GetGoldString(price.Gold), cam);
 			
 			if(level == 10)

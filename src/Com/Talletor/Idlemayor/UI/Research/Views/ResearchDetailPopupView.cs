@@ -153,7 +153,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 		/// Updates only the parts that change with a level; name, effect, and icon stay as set by
 		/// Setup.
 		/// </summary>
-		public void LevelUgraded(float progress, string totalEffect, string goldPrice, bool isAffordable)
+		public void LevelUpgraded(float progress, string totalEffect, string goldPrice, bool isAffordable)
 		{
 			var number = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
 			_ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, number);

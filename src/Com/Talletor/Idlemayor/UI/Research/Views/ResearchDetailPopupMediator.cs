@@ -73,7 +73,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			var level = _ResearchModel.GetResearchLevel(research);
 			// The price asked is for the next level, one above the current level.
 			var price = _ResearchUtils.CalculateResearchPrice(_UIModel.SelectedResearch, level + 1);
-			var cam = _SimulationUtils.CanAfford(price);
+			var canAfford = _SimulationUtils.CanAfford(price);
 
 			// Level is shown as progress out of 10, so level 4 fills 0.4 of the bar, and the total
 			// effect is the per-step effect times level.
@@ -85,7 +85,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 				_StringUtils.GetPercentageForNormalizedString(data.EffectPerStep * level), 
 				_GameResourceModel.GetResearchSelectedIconPrefab(data.ResearchType), 
 				_StringUtils.GetGoldString(price.Gold), 
-				cam);
+				canAfford);
 			
 			// Level 10 is treated as the maximum: the research button is replaced with the maxed
 			// icon.
@@ -132,9 +132,9 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			var data = _GameDataModel.GetResearch(research);
 			var level = _ResearchModel.GetResearchLevel(research);
 			var price = _ResearchUtils.CalculateResearchPrice(research, level + 1);
-			var cam = _SimulationUtils.CanAfford(price);
+			var canAfford = _SimulationUtils.CanAfford(price);
 			_View.LevelUpgraded(level / 10f, _StringUtils.GetPercentageForNormalizedString(data.EffectPerStep * level), 
-				_StringUtils.GetGoldString(price.Gold), cam);
+				_StringUtils.GetGoldString(price.Gold), canAfford);
 			
 			if(level == 10)
 			{
@@ -149,8 +149,8 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			if(level != 10)
 			{
                 var price = _ResearchUtils.CalculateResearchPrice(_UIModel.SelectedResearch, level + 1);
-                var cam = _SimulationUtils.CanAfford(price);
-                _View.SetAffordable(cam);
+                var canAfford = _SimulationUtils.CanAfford(price);
+                _View.SetAffordable(canAfford);
             }
         }
         

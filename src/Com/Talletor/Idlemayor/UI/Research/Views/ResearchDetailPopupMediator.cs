@@ -89,7 +89,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			
 			// Level 10 is treated as the maximum: the research button is replaced with the maxed
 			// icon.
-			if(level == 10)
+			if(level == GameConstants.Research.MaxLevel)
 			{
 				_View.LevelMaxed();
 			}
@@ -136,7 +136,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 			_View.LevelUpgraded(level / 10f, _StringUtils.GetPercentageForNormalizedString(data.EffectPerStep * level), 
 				_StringUtils.GetGoldString(price.Gold), canAfford);
 			
-			if(level == 10)
+			if(level == GameConstants.Research.MaxLevel)
 			{
 				_View.LevelMaxed();
 			}
@@ -146,7 +146,7 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
         {
             var level = _ResearchModel.GetResearchLevel(_UIModel.SelectedResearch);
 			// At max level no next price exists, so affordability is not recomputed.
-			if(level != 10)
+			if(level != GameConstants.Research.MaxLevel)
 			{
                 var price = _ResearchUtils.CalculateResearchPrice(_UIModel.SelectedResearch, level + 1);
                 var canAfford = _SimulationUtils.CanAfford(price);

@@ -69,8 +69,8 @@ namespace Com.Talletor.Idlemayor.UI.Research.Elements
 
             // progress 0 to 1 maps linearly between min and max size; for example, min 20, max
             // 220, progress 0.3 gives 80.
-            var number = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
-            _ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, number);
+            var size = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
+            _ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
 
             _TotalEffectLabel.text = totalEffect;
 

@@ -131,8 +131,8 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
             LayoutRebuilder.ForceRebuildLayoutImmediate(_EffectValueLabel.rectTransform);
 			
 			// Same mapping as the list row: progress 0 to 1 between min and max bar size.
-			var number = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
-            _ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, number);
+			var size = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
+            _ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
 
             _TotalEffectLabel.text = totalEffect;
 			
@@ -155,8 +155,8 @@ namespace Com.Talletor.Idlemayor.UI.Research.Views
 		/// </summary>
 		public void LevelUpgraded(float progress, string totalEffect, string goldPrice, bool isAffordable)
 		{
-			var number = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
-			_ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, number);
+			var size = _ProgressBarMinSize + (_ProgressBarMaxSize - _ProgressBarMinSize) * progress;
+			_ProgressBarFill.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
 			_TotalEffectLabel.text = totalEffect;
             SetAffordable(isAffordable);
             _ResearchButtonGoldPriceLabel.text = goldPrice;

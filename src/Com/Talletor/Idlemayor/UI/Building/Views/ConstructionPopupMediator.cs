@@ -92,13 +92,12 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
         }
 
         /// <summary>
-        /// The isUnlocked flag selects the locked presentation when true (see caller); the naming
-        /// is reversed.
+        /// The isLocked flag selects the locked presentation when true (see caller).
         /// </summary>
-        private void AddItem(BuildingTypes building, bool isUnlocked)
+        private void AddItem(BuildingTypes building, bool isLocked)
         {
             GameObject thumbnailPrefab = _GameResourceModel.GetBuildingThumbnailPrefab(building);
-            if (isUnlocked)
+            if (isLocked)
             {
                 BuildingDataVO buildingData = _GameDataModel.GetBuilding(building);
                 _View.AddLockedItem(building, thumbnailPrefab, buildingData.UnlockLevel);

@@ -23,8 +23,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Views
 
         private void Start()
         {
-            Vector2 newPos = new Vector2(0, 50);
-            ((RectTransform)transform).DOAnchorPos(newPos, DURATION).OnComplete(() =>
+            ((RectTransform)transform).DOAnchorPos(new Vector2(0, 50), DURATION).OnComplete(() =>
             {
                 // Only the move tween destroys the object; the fade has the same duration so both
                 // end together.

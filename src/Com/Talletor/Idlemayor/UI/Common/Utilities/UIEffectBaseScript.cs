@@ -119,10 +119,10 @@ namespace Com.Talletor.Idlemayor.UI.Common.Utilities
             return (T)this;
         }
 
-        public T SetDuration(float animationDuration, float WaitDuration)
+        public T SetDuration(float animationDuration, float waitDuration)
         {
             _AnimationDuration = animationDuration;
-            _WaitDuration = WaitDuration;
+            _WaitDuration = waitDuration;
 
             return (T)this;
         }

@@ -15,9 +15,9 @@ namespace Com.Talletor.Idlemayor.UI.Common.Utilities
         
         #region Public Methods
 
-        public UIWavingEffectScript SetRotation(float rotatonPerSecond, float rotationRange)
+        public UIWavingEffectScript SetRotation(float rotationPerSecond, float rotationRange)
         {
-            _RotationPerSecond = rotatonPerSecond;
+            _RotationPerSecond = rotationPerSecond;
             _RotationRange = rotationRange;
 
             return this;

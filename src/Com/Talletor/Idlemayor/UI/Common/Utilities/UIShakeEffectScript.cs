@@ -47,7 +47,7 @@ namespace Com.Talletor.Idlemayor.UI.Common.Utilities
             _CurrentRotation += _CyclePerSecond * Time.deltaTime * 360;
             // Maps sine output from -1..1 to -m..m, so the object shakes around its start
             // position.
-            float movement = Mathf.Sin((float)(Mathf.Deg2Rad * _CurrentRotation)) * _Movement;
+            float movement = Mathf.Sin(Mathf.Deg2Rad * _CurrentRotation) * _Movement;
             
             Target.transform.localPosition = new Vector3(_InitialX + movement, Target.transform.localPosition.y, Target.transform.localPosition.z);
         }

@@ -18,10 +18,10 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
         private UITargetUtils _UITargetUtils;
 
         [Inject]
-        private UIEffectSignals.Request.FlyMoney _FlyMoneysignal;
+        private UIEffectSignals.Request.FlyMoney _FlyMoneySignal;
 
         [Inject]
-        private UIEffectSignals.Request.FlyGold _FlyGoldsignal;
+        private UIEffectSignals.Request.FlyGold _FlyGoldSignal;
 
         /// <summary>
         /// Guards against removing listeners that were never added, which can happen if OnRemove
@@ -49,8 +49,8 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
         {
             _ListenersAdded = true;
 
-            _FlyMoneysignal.AddListener(OnFlyMoney);
-            _FlyGoldsignal.AddListener(OnFlyGold);
+            _FlyMoneySignal.AddListener(OnFlyMoney);
+            _FlyGoldSignal.AddListener(OnFlyGold);
         }
 
         private void RemoveSignalListeners()
@@ -59,8 +59,8 @@ namespace Com.Talletor.Idlemayor.UI.Effects.Views
             {
                 _ListenersAdded = false;
                 
-                _FlyMoneysignal.RemoveListener(OnFlyMoney);
-                _FlyGoldsignal.RemoveListener(OnFlyGold);
+                _FlyMoneySignal.RemoveListener(OnFlyMoney);
+                _FlyGoldSignal.RemoveListener(OnFlyGold);
             }
         }
 

@@ -33,7 +33,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
         private global::Com.Talletor.Idlemayor.Game.Utilities.StringUtils _StringUtils;
 
         [Inject]
-        private UIVMSignals.UIOpcode _UIOpcodeSignals;
+        private UIVMSignals.UIOpcode _UIOpcodeSignal;
 
         [Inject]
         private GameSaveSignals.Response.GameUnloaded _GameUnloadedSignal;
@@ -54,7 +54,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
             PostViewInitialize();
 
-             _UIOpcodeSignals.AddListener(OnUIOpcode);
+             _UIOpcodeSignal.AddListener(OnUIOpcode);
             _GameUnloadedSignal.AddListener(OnGameUnloaded);
         }
 
@@ -63,7 +63,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
         /// </summary>
         public override void OnRemove()
         {
-             _UIOpcodeSignals.RemoveListener(OnUIOpcode);
+             _UIOpcodeSignal.RemoveListener(OnUIOpcode);
             _GameUnloadedSignal.RemoveListener(OnGameUnloaded);
 
             _View.Uninitialize();

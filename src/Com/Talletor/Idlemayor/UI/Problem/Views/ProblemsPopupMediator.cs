@@ -31,7 +31,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views
         private IUISoundService _SoundService;
         
         [Inject]
-        private StartProblemSolving _StartProblemSovingSignal;
+        private StartProblemSolving _StartProblemSolvingSignal;
 
         #endregion
 
@@ -58,7 +58,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views
             _SoundService.PlayEffect("UISelect_SoundFX");
             // Hidden before dispatch so the popup is already closing when problem solving starts.
             Hide(_View);
-            _StartProblemSovingSignal.Dispatch();
+            _StartProblemSolvingSignal.Dispatch();
         }
 
         #endregion

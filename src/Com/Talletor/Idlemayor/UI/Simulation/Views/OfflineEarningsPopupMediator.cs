@@ -13,7 +13,7 @@ namespace Com.Talletor.Idlemayor.UI.Simulation.Views
 		[Inject] private GameSimulationModel _GameStateModel;
 		[Inject] private StringUtils _StringUtils;
 		[Inject] private IUISoundService _SoundService;
-		[Inject] private RedeemOfflineEarning _RedeemofflineEarningSignal;
+		[Inject] private RedeemOfflineEarning _RedeemOfflineEarningSignal;
 		[Inject] private UIEffectSignals.Request.FlyMoney _FlyMoneySignal;
 		
 		public override void OnRegister()
@@ -43,7 +43,7 @@ namespace Com.Talletor.Idlemayor.UI.Simulation.Views
 			// after the coins land.
 			_FlyMoneySignal.Dispatch(_View.GetRedeemButtonPosition(), () =>
 			{
-				_RedeemofflineEarningSignal.Dispatch();
+				_RedeemOfflineEarningSignal.Dispatch();
 				Hide(_View);
 			});
 			

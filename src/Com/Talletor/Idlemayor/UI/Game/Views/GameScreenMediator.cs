@@ -317,9 +317,9 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
             _View.ShowAvailableResearch(_ResearchUtils.IsThereAnAvailableResearch());
         }
 
-        private void OnGoldSpend(long remainigAmount, long spendAmount)
+        private void OnGoldSpend(long remainingAmount, long spendAmount)
         {
-            _View.GoldSpend(_StringUtils.GetGoldString(remainigAmount), _StringUtils.GetGoldString(spendAmount));
+            _View.GoldSpend(_StringUtils.GetGoldString(remainingAmount), _StringUtils.GetGoldString(spendAmount));
             _View.ShowAvailableResearch(_ResearchUtils.IsThereAnAvailableResearch());
         }
 

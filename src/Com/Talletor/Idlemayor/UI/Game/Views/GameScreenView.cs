@@ -58,7 +58,7 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
         [SerializeField] private Button _SettingsButton;
         [SerializeField] private Button _ResearchesButton;
 
-        #region Initalization
+        #region Initialization
 
         public void Initialize(UnityEngine.Events.UnityAction onLevelUpReadyButtonListener, UnityEngine.Events.UnityAction onSettingsButtonListener, UnityEngine.Events.UnityAction onResearchsButtonListener)
         {
@@ -152,9 +152,9 @@ namespace Com.Talletor.Idlemayor.UI.Game.Views {
             _MoneyLabel.text = amount;
         }
 
-        public void MoneySpend(string remaning, double spend)
+        public void MoneySpend(string remaining, double spend)
         {
-            _MoneyLabel.text = remaning;
+            _MoneyLabel.text = remaining;
         }
 
         public void SetGold(string amount)

@@ -20,7 +20,7 @@ namespace Com.Talletor.Idlemayor.Main.Localization.Constants
         public const string LevelAtMenu = "game_menu_level";
 
         public const string BuildButton = "game_menu_build";
-        public const string UpgradeButon = "game_menu_upgrade";
+        public const string UpgradeButton = "game_menu_upgrade";
         public const string ConstructionPopupTitle = "game_construction_popup_title";
 
         /// <summary>

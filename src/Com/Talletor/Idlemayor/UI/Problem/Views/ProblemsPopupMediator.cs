@@ -1,6 +1,7 @@
 using UnityEngine;
 using Ralviria.Unity.UI.Services.Api;
 using Ralviria.Unity.UI.Views;
+using Com.Talletor.Idlemayor.Game.Constants;
 using Com.Talletor.Idlemayor.Game.Models.Impl;
 using static Com.Talletor.Idlemayor.Game.Signals.GameHappinessSignals.Requests;
 using Com.Talletor.Idlemayor.Game.Utilities;
@@ -44,7 +45,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views
             PostViewInitialize();
             // Happiness is treated as a 0 to 100 value: 75 becomes a bar rate of 0.75, while the
             // label gets the raw value formatted as a percentage.
-            _View.Setup((float)(_HappinessModel.Happiness / 100d), _StringUtils.GetPercentageString(_HappinessModel.Happiness), _HappinessModel.TotalProblemCount);
+            _View.Setup((float)(_HappinessModel.Happiness / GameConstants.Happiness.Maximum), _StringUtils.GetPercentageString(_HappinessModel.Happiness), _HappinessModel.TotalProblemCount);
             Show(_View);
 		}
 

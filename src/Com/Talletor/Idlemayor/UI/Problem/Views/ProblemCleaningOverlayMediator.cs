@@ -90,8 +90,7 @@ namespace Com.Talletor.Idlemayor.UI.Problem.Views {
 
         private void OnUIOpcode(global::Com.Talletor.Idlemayor.UI.VM.Data.UIVMOpcodeData opcode)
         {
-            UIVMOpcodeTypes code = opcode.Opcode;
-            switch(code)
+            switch(opcode.Opcode)
             {
                 case UIVMOpcodeTypes.ShowProblemCleaningOverlay:
                 {

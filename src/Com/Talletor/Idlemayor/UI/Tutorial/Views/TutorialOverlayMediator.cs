@@ -80,10 +80,10 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 				{
 					// These casts assume the opcode type matches its data class; a mismatch throws
 					// InvalidCastException.
-					var sOpcode = (TutorialVMOpcodeDataWithName)opcode;
+					var nameOpcode = (TutorialVMOpcodeDataWithName)opcode;
 					// The name is a localization key and is resolved to text here, not shown as
 					// is.
-					_View.ShowText(_LocalizationModel.GetString(sOpcode.Name));
+					_View.ShowText(_LocalizationModel.GetString(nameOpcode.Name));
 					break;
 				}
 
@@ -95,10 +95,10 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 
 				case TutorialVMOpcodeTypes.ShowTutorialImage:
 				{
-					var sOpcode = (TutorialVMOpcodeDataWithName)opcode;
+					var nameOpcode = (TutorialVMOpcodeDataWithName)opcode;
 					// Images are looked up through localization too, so they can change with
 					// language.
-					_View.ShowImage(_LocalizationModel.GetSprite(sOpcode.Name));
+					_View.ShowImage(_LocalizationModel.GetSprite(nameOpcode.Name));
 					break;
 				}
 				
@@ -110,18 +110,18 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 
 				case TutorialVMOpcodeTypes.ShowWorldPointer:
 				{
-					var sOpcode = (TutorialVMOpcodeDataForWorldPointer)opcode;
-					_View.ShowPointerOnCenter(sOpcode.Flip, sOpcode.Distance, sOpcode.Angle, sOpcode.Animate);
+					var pointerOpcode = (TutorialVMOpcodeDataForWorldPointer)opcode;
+					_View.ShowPointerOnCenter(pointerOpcode.Flip, pointerOpcode.Distance, pointerOpcode.Angle, pointerOpcode.Animate);
 					break;
 				}
 				
 				case TutorialVMOpcodeTypes.ShowUIPointer:
 				{
-					var sOpcode = (TutorialVMOpcodeDataForUIPointer)opcode;
-					// The UI target is turned into a screen position when the opcode arrives;
+					var pointerOpcode = (TutorialVMOpcodeDataForUIPointer)opcode;
+					// The UI target is turned into a world position when the opcode arrives;
 					// later layout changes do not move the pointer.
-					var screenTargetPosition = _TutorialUtils.GetMaskUITargetPosition(sOpcode.Target);
-					_View.ShowPointer(screenTargetPosition, sOpcode.Flip, sOpcode.Distance, sOpcode.Angle, sOpcode.Animate);
+					var targetWorldPosition = _TutorialUtils.GetMaskUITargetPosition(pointerOpcode.Target);
+					_View.ShowPointer(targetWorldPosition, pointerOpcode.Flip, pointerOpcode.Distance, pointerOpcode.Angle, pointerOpcode.Animate);
 					break;
 				}
 
@@ -147,11 +147,11 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Views
 
 				case FocusVMOpcodeTypes.ShowUIMask:
 				{
-					var sOpcode = (FocusVMOpcodeDataForUIMask)opcode;
-					var screenTargetPosition = _TutorialUtils.GetMaskUITargetPosition(sOpcode.Target);
+					var maskOpcode = (FocusVMOpcodeDataForUIMask)opcode;
+					var targetWorldPosition = _TutorialUtils.GetMaskUITargetPosition(maskOpcode.Target);
 					// UI masks pass false where the world mask passes true, with size taken from
 					// the opcode.
-					_View.ShowMask(screenTargetPosition, false, sOpcode.Width, sOpcode.Height);
+					_View.ShowMask(targetWorldPosition, false, maskOpcode.Width, maskOpcode.Height);
 					break;
 				}
 

@@ -15,7 +15,7 @@ using UnityEngine;
 namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 {
 	/// <summary>
-	/// Builds the tutorial definitions. Each tutorial pairs a trigger, active, pause and complete
+	/// Builds the tutorial definitions. Each tutorial pairs a start, postpone, skip and late start
 	/// query with the step program it runs.
 	/// </summary>
 	public class TutorialDataLoader : MonoBehaviour
@@ -55,20 +55,20 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 
 		private TutorialDataVO CreateTutorial_Intro()
 		{
-			TutorialTypes tutorialTypes = TutorialTypes.Intro;
+			TutorialTypes tutorial = TutorialTypes.Intro;
 
 			// Starts only on a town with no buildings, when no other tutorial is running and Intro
 			// has not been completed.
-			GameQueryData triggerQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData startQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.TutorialNotCompleted(TutorialTypes.Intro)
 				.ActiveBuildingCount(0)
 				.CreateQuery();
 
-			// Intro passes no active, pause or complete query.
-			GameQueryData activeQuery = null;
-			GameQueryData pauseQuery = null;
-			GameQueryData completeQuery = null;
+			// Intro passes no postpone, skip or late start query.
+			GameQueryData postponeQuery = null;
+			GameQueryData skipQuery = null;
+			GameQueryData lateStartQuery = null;
 
 			// Camera and world input are locked and the simulation is paused, so only the scripted
 			// steps move the game forward.
@@ -137,41 +137,41 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 				.CreateProgram();
 
 			return new TutorialDataVO(
-				tutorialTypes,
-				triggerQuery,
-				activeQuery,
-				pauseQuery,
-				completeQuery,
+				tutorial,
+				startQuery,
+				postponeQuery,
+				skipQuery,
+				lateStartQuery,
 				vmProgram);
 		}
 
 		private TutorialDataVO CreateTutorial_NewBuilding()
 		{
-			TutorialTypes tutorialTypes = TutorialTypes.NewBuilding;
+			TutorialTypes tutorial = TutorialTypes.NewBuilding;
 
 			// Fires at level 2 with exactly one building, which is the Intro's first building.
-			GameQueryData triggerQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData startQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.IsLevel(2)
 				.TutorialNotCompleted(TutorialTypes.NewBuilding)
 				.ActiveBuildingCount(1)
 				.CreateQuery();
 
-			// Any one of these keeps the tutorial active. For example, while a popup is open it
-			// stays active even after the player can afford WaterWorks.
-			GameQueryData activeQuery = new GameQueryBuilder(GameQueryTypes.Any)
+			// Any one of these postpones the tutorial. For example, while a popup is open it
+			// stays postponed even after the player can afford WaterWorks.
+			GameQueryData postponeQuery = new GameQueryBuilder(GameQueryTypes.Any)
 				.TutorialActive()
 				.APopupIsOpen()
 				.CanNotAffordNewBuilding(BuildingTypes.WaterWorks)
 				.CreateQuery();
 
-			// Pauses once a second building exists.
-			GameQueryData pauseQuery = new GameQueryBuilder(GameQueryTypes.All)
+			// Skipped once a second building exists.
+			GameQueryData skipQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.ActiveBuildingCount(2)
 				.CreateQuery();
 
 			// All must hold: no tutorial running, no popups, still one building, and WaterWorks is
 			// affordable.
-			GameQueryData completeQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData lateStartQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.AllPopupsClosed()
 				.ActiveBuildingCount(1)
@@ -226,39 +226,39 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 				.CreateProgram();
 
 			return new TutorialDataVO(
-				tutorialTypes,
-				triggerQuery,
-				activeQuery,
-				pauseQuery,
-				completeQuery,
+				tutorial,
+				startQuery,
+				postponeQuery,
+				skipQuery,
+				lateStartQuery,
 				vmProgram);
 		}
 
 		private TutorialDataVO CreateTutorial_Research()
 		{
-			TutorialTypes tutorialTypes = TutorialTypes.Research;
+			TutorialTypes tutorial = TutorialTypes.Research;
 
 			// This trigger has no NoActiveTutorial condition. It depends only on having no active
 			// research and being able to afford ProfessionalBookkeeping.
-			GameQueryData triggerQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData startQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.TutorialNotCompleted(TutorialTypes.Research)
 				.ActiveResearchCount(0)
 				.CanAffordResearch(GameResearchTypes.ProfessionalBookkeeping)
 				.CreateQuery();
 
-			// Also stays active while the BuildingBuilt animation plays.
-			GameQueryData activeQuery = new GameQueryBuilder(GameQueryTypes.Any)
+			// Also postponed while the BuildingBuilt animation plays.
+			GameQueryData postponeQuery = new GameQueryBuilder(GameQueryTypes.Any)
 				.TutorialActive()
 				.APopupIsOpen()
 				.GameAnimationIsActive(GameAnimations.BuildingBuilt)
 				.CreateQuery();
 
-			// Pauses once one research is running.
-			GameQueryData pauseQuery = new GameQueryBuilder(GameQueryTypes.All)
+			// Skipped once one research is running.
+			GameQueryData skipQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.ActiveResearchCount(1)
 				.CreateQuery();
 
-			GameQueryData completeQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData lateStartQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.AllPopupsClosed()
 				.GameAnimationIsNotActive(GameAnimations.BuildingBuilt)
@@ -304,35 +304,35 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 				.CreateProgram();
 
 			return new TutorialDataVO(
-				tutorialTypes,
-				triggerQuery,
-				activeQuery,
-				pauseQuery,
-				completeQuery,
+				tutorial,
+				startQuery,
+				postponeQuery,
+				skipQuery,
+				lateStartQuery,
 				vmProgram);
 		}
 
 		private TutorialDataVO CreateTutorial_Happiness()
 		{
-			TutorialTypes tutorialTypes = TutorialTypes.Happiness;
+			TutorialTypes tutorial = TutorialTypes.Happiness;
 
 			// Fires when level 3 is reached and no other tutorial is running.
-			GameQueryData triggerQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData startQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.IsLevel(3)
 				.TutorialNotCompleted(TutorialTypes.Happiness)
 				.CreateQuery();
 
-			GameQueryData activeQuery = new GameQueryBuilder(GameQueryTypes.Any)
+			GameQueryData postponeQuery = new GameQueryBuilder(GameQueryTypes.Any)
 				.TutorialActive()
 				.APopupIsOpen()
 				.GameAnimationIsActive(GameAnimations.BuildingBuilt)
 				.CreateQuery();
 
-			// Happiness passes no pause query.
-			GameQueryData pauseQuery = null;
+			// Happiness passes no skip query.
+			GameQueryData skipQuery = null;
 
-			GameQueryData completeQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData lateStartQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.AllPopupsClosed()
 				.GameAnimationIsNotActive(GameAnimations.BuildingBuilt)
@@ -373,36 +373,36 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 				.CreateProgram();
 
 			return new TutorialDataVO(
-				tutorialTypes,
-				triggerQuery,
-				activeQuery,
-				pauseQuery,
-				completeQuery,
+				tutorial,
+				startQuery,
+				postponeQuery,
+				skipQuery,
+				lateStartQuery,
 				vmProgram);
 		}
 
 		private TutorialDataVO CreateTutorial_TownLevel()
 		{
-			TutorialTypes tutorialTypes = TutorialTypes.TownLevel;
+			TutorialTypes tutorial = TutorialTypes.TownLevel;
 
 			// Fires only at level 1 once a level-up is available. It has no NoActiveTutorial
 			// condition.
-			GameQueryData triggerQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData startQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.TutorialNotCompleted(TutorialTypes.TownLevel)
 				.IsLevel(1)
 				.CanLevelUp()
 				.CreateQuery();
 
-			GameQueryData activeQuery = new GameQueryBuilder(GameQueryTypes.Any)
+			GameQueryData postponeQuery = new GameQueryBuilder(GameQueryTypes.Any)
 				.TutorialActive()
 				.APopupIsOpen()
 				.GameAnimationIsActive(GameAnimations.BuildingBuilt)
 				.CreateQuery();
 
-			// TownLevel passes no pause query.
-			GameQueryData pauseQuery = null;
+			// TownLevel passes no skip query.
+			GameQueryData skipQuery = null;
 
-			GameQueryData completeQuery = new GameQueryBuilder(GameQueryTypes.All)
+			GameQueryData lateStartQuery = new GameQueryBuilder(GameQueryTypes.All)
 				.NoActiveTutorial()
 				.AllPopupsClosed()
 				.GameAnimationIsNotActive(GameAnimations.BuildingBuilt)
@@ -441,11 +441,11 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
 				.CreateProgram();
 
 			return new TutorialDataVO(
-				tutorialTypes,
-				triggerQuery,
-				activeQuery,
-				pauseQuery,
-				completeQuery,
+				tutorial,
+				startQuery,
+				postponeQuery,
+				skipQuery,
+				lateStartQuery,
 				vmProgram);
 		}
 		#endregion

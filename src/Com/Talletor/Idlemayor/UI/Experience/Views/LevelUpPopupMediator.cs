@@ -34,7 +34,7 @@ namespace Com.Talletor.Idlemayor.UI.Experience.Views
         public override void OnRegister()
         {
             PreViewInitialize(_View, true);
-            _View.Initialize(OnRedeemButtonClick);
+            _View.Initialize(OnLevelUpButtonClick);
             PostViewInitialize();
 
             // The popup shows the level to be reached, one above the current level, with the
@@ -54,7 +54,7 @@ namespace Com.Talletor.Idlemayor.UI.Experience.Views
 
         #region Private Methods
 
-        private void OnRedeemButtonClick()
+        private void OnLevelUpButtonClick()
         {
             _SoundService.PlayEffect("RedeemMoney_SoundFX");
             // The level-up is requested before Hide; unlike the donation popup there is no coin

@@ -58,9 +58,8 @@ namespace Com.Talletor.Idlemayor.UI.Simulation.Views
 		/// </summary>
 		public Vector3 GetRedeemButtonPosition()
 		{
-			// The local name hides Component.transform inside this method.
-			var transform = (RectTransform)_RedeemButton.transform;
-			return transform.TransformPoint(transform.rect.center);
+			var rectTransform = (RectTransform)_RedeemButton.transform;
+			return rectTransform.TransformPoint(rectTransform.rect.center);
 		}
 	}
 }

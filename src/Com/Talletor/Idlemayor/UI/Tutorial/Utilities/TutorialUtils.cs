@@ -170,9 +170,9 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                 case TutorialMaskWorldTargets.FirstEmptyNode:
                     // Scans only rows 0 to 2 and columns 0 to 2, row by row, so the first empty
                     // node in that block wins.
-                    for (int nodeRow = 0; nodeRow < 3; nodeRow++)
+                    for (int nodeRow = 0; nodeRow < GameConstants.RegionSize; nodeRow++)
                     {
-                        for (int nodeColumn = 0; nodeColumn < 3; nodeColumn++)
+                        for (int nodeColumn = 0; nodeColumn < GameConstants.RegionSize; nodeColumn++)
                         {
                             if (_WorldModel.GetNode(nodeRow, nodeColumn).Data.NodeType == NodeTypes.Building && _WorldModel.GetNode(nodeRow, nodeColumn).Data.Building == BuildingTypes.None)
                             {
@@ -184,13 +184,13 @@ namespace Com.Talletor.Idlemayor.UI.Tutorial.Utilities
                     break;
                 case TutorialMaskWorldTargets.SecondEmptyNode:
                     // Same scan over rows 3 to 5, i.e. the next block of three rows.
-                    for (int nodeRow = 0; nodeRow < 3; nodeRow++)
+                    for (int nodeRow = 0; nodeRow < GameConstants.RegionSize; nodeRow++)
                     {
-                        for (int nodeColumn = 0; nodeColumn < 3; nodeColumn++)
+                        for (int nodeColumn = 0; nodeColumn < GameConstants.RegionSize; nodeColumn++)
                         {
-                            if (_WorldModel.GetNode(nodeRow + 3, nodeColumn).Data.NodeType == NodeTypes.Building && _WorldModel.GetNode(nodeRow + 3, nodeColumn).Data.Building == BuildingTypes.None)
+                            if (_WorldModel.GetNode(nodeRow + GameConstants.RegionSize, nodeColumn).Data.NodeType == NodeTypes.Building && _WorldModel.GetNode(nodeRow + GameConstants.RegionSize, nodeColumn).Data.Building == BuildingTypes.None)
                             {
-                                return GameWorldUtils.GetNodePosition(nodeRow + 3, nodeColumn) + new Vector3(0, 0.8075f, 0);
+                                return GameWorldUtils.GetNodePosition(nodeRow + GameConstants.RegionSize, nodeColumn) + new Vector3(0, 0.8075f, 0);
                             }
                         }
                     }

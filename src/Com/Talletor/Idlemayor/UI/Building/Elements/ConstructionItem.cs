@@ -56,7 +56,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Elements
         /// Replaces the list's click handler, so selecting a locked item only plays the not-usable
         /// effect and never reaches OnItemSelected.
         /// </summary>
-        public void SetupAsLocked(GameObject thumbnailPrefab, int unlockedLevel)
+        public void SetupAsLocked(GameObject thumbnailPrefab, int unlockLevel)
         {
             ItemButton.onClick.RemoveAllListeners();
             ItemButton.onClick.AddListener(() =>
@@ -72,7 +72,7 @@ namespace Com.Talletor.Idlemayor.UI.Building.Elements
             _LockedIcon.SetActive(true);
             _LevelContainer.SetActive(true);
             _LatestUnlockIcon.SetActive(false);
-            _LevelLabel.text = unlockedLevel.ToString();
+            _LevelLabel.text = unlockLevel.ToString();
         }
         #endregion
     }

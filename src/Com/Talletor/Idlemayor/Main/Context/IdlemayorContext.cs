@@ -99,8 +99,7 @@ namespace Com.Talletor.Idlemayor.Main.Context
             // program started by those views finds a handler for each category.
             AddVMHandlers();
 
-            var gameData = LoadGameData();
-            if (!gameData) {
+            if (!LoadGameData()) {
                 Debug.Log("Loading game data failed");
                 return;
             }
